@@ -1,0 +1,9 @@
+using DG.Tweening;
+
+namespace ConfigUtility
+{
+	public interface IConfigApplier
+	{
+		void ApplyCurrentConfig();
+	}
+}

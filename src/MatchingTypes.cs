@@ -1,0 +1,7 @@
+public enum MatchingTypes
+{
+	none,
+	normal,
+	normal_L_shape,
+	normal_square,
+}

@@ -1,0 +1,12 @@
+namespace Spine
+{
+  public interface TextureLoader
+  {
+    void Load(AtlasPage page, string path);
+
+    /// <summary>
+    /// Takes the texture as object, so implementers cast it to their own texture type.
+    /// </summary>
+    void Unload(object texture);
+  }
+}

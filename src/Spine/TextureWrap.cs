@@ -1,0 +1,12 @@
+namespace Spine
+{
+  public enum TextureWrap
+  {
+    /// <summary>
+    /// MirroredRepeat is 0, so an unset wrap mode reads as MirroredRepeat.
+    /// </summary>
+    MirroredRepeat,
+    ClampToEdge,
+    Repeat
+  }
+}

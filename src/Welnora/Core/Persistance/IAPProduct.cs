@@ -1,0 +1,7 @@
+namespace Welnora.Core.Persistance
+{
+    public class IAPProduct : Purchasable
+    {
+        private string storeId;
+    }
+}

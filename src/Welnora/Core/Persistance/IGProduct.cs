@@ -1,0 +1,7 @@
+namespace Welnora.Core.Persistance
+{
+    public class IGProduct : Purchasable
+    {
+        private string currencyType;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Welnora.Core.Persistance
+{
+    public class VirtualCurrencyPack : VirtualItem
+    {
+        protected string currencyType;
+        protected double ammount;
+    }
+}

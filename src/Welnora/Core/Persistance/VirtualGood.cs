@@ -1,0 +1,7 @@
+namespace Welnora.Core.Persistance
+{
+    public class VirtualGood : VirtualItem
+    {
+        protected int count;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Welnora.Core.Persistance
+{
+    public class VirtualGoodPack : VirtualItem
+    {
+        protected string goodId;
+        protected int packSize;
+    }
+}
