@@ -12,12 +12,12 @@ public class BallFadeEventHandler : BaseGameEventHandler
   public float fadeTo = 1f;
 
   private MeshRenderer _meshRenderer;
-  private Ball _ball;
+  private Welnora.Jump.Ball _ball;
 
   public void Awake()
   {
     Init();
-    _ball = transform.GetComponent<Ball>();
+    _ball = transform.GetComponent<Welnora.Jump.Ball>();
   }
 
   public void InitRenderers()

@@ -1,10 +1,9 @@
-using BallSaltr;
+using static BallSaltr;
 using DG.Tweening;
 using Welnora.Jump;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using Welnora.Jump.Enums;
 
 /// <summary>
 /// Reward chest flow: offer, watch a video ad, unlock, open, count up the gems, explode the pile,
@@ -214,14 +213,14 @@ public class ChestPopup : Welnora.Core.UI.Popup
 
     void GenerateRewardAmount()
     {
-        _rewardAmount = FeatureChests.GetRewardBasedOnRange(_chestType);
+        _rewardAmount = BallSaltr.FeatureChests.GetRewardBasedOnRange(_chestType);
         ScoreManager.Instance.UpdateExtraGems(_rewardAmount);
         _rewardText.text = "0";
     }
 
     void GenerateChestType()
     {
-        _chestType = FeatureChests.ChestTokenBasedOnAppearRate;
+        _chestType = BallSaltr.FeatureChests.ChestTokenBasedOnAppearRate;
     }
 
     private void OnIncentivizedAdClose(IncentivizedAdStatus status)

@@ -1,4 +1,3 @@
-using SimpleJSON;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

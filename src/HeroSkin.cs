@@ -1,7 +1,6 @@
 using Soomla;
 using Soomla.Store;
 using Soomla.Product;
-using SimpleJSON;
 
 /// <summary>
 /// A lifetime good with a nominal price of 1 Gem. Skins unlocked by Like or Follow are granted

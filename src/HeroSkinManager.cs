@@ -97,7 +97,7 @@ public class HeroSkinManager : MonoBehaviour
 
     public bool CanAffordNextHero()
     {
-        return PurchaseController.Instance.GetCurrencyBalance(Product.CurrencyType.Gem) >= GetPriceOfNextHeroToUnlock();
+        return PurchaseController.Instance.GetCurrencyBalance(Soomla.Product.CurrencyType.Gem) >= GetPriceOfNextHeroToUnlock();
     }
 
     public void ChangeHeroSkin(SkinId heroId)

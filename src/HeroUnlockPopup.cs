@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using BallSaltr;
+using static BallSaltr;
 using DG.Tweening;
 using Welnora.Core.UI;
 using Welnora.Jump;
@@ -131,7 +131,7 @@ public class HeroUnlockPopup : Popup
 
     private void Init()
     {
-        _heroesIndexesForShowRatePopup = FeatureRateUs.PopupFrequency;
+        _heroesIndexesForShowRatePopup = BallSaltr.FeatureRateUs.PopupFrequency;
     }
 
     private void InitUlElements()
@@ -180,7 +180,7 @@ public class HeroUnlockPopup : Popup
     {
         // The item is granted before the gem price is taken; both use the same hero id.
         StoreInventory.GiveItem(heroName, 1);
-        _purchaseController.TakeCurrency(Product.CurrencyType.Gem, FeatureHeroes.GetHeroPrice(heroName));
+        _purchaseController.TakeCurrency(Soomla.Product.CurrencyType.Gem, FeatureHeroes.GetHeroPrice(heroName));
     }
 
     // SPAWN CURRENT HERO

@@ -1,6 +1,6 @@
 using System.Collections;
 using System;
-using BallSaltr;
+using static BallSaltr;
 using DG.Tweening;
 using Welnora.Jump;
 using Soomla;

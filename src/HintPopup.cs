@@ -1,4 +1,4 @@
-using BallSaltr;
+using static BallSaltr;
 using DG.Tweening;
 using Welnora.Core.UI;
 using Welnora.Jump;

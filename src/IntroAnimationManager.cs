@@ -1,6 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 using Spine.Unity;
+using Welnora.Jump;
 
 public class IntroAnimationManager : MonoBehaviour {
 

@@ -3,7 +3,6 @@ using DG.Tweening;
 using Welnora.Core.UI;
 using Welnora.Jump;
 using UnityEngine.UI;
-using Welnora.Unity.Extensions;
 
 public class LevelStartPopupAnimator : UnityAnimationBasedPopupAnimator
 {

@@ -8,7 +8,7 @@ public static class PoolUtils
   /// poolType is a pool name. With reparent, the object goes under parent, or under the pool's own
   /// transform when parent is null.
   /// </summary>
-  public static void Despawn(Transform pooledTransform, string poolType = "Default", bool reparent = true, Transform parent = null)
+  public static void Despawn(this Transform pooledTransform, string poolType = "Default", bool reparent = true, Transform parent = null)
   {
     var spawnPool = PoolManager.Pools[poolType];
 
@@ -22,7 +22,7 @@ public static class PoolUtils
     }
   }
 
-  public static void AddToPoolRecursively(Transform targetTransform, bool useCoroutine = true)
+  public static void AddToPoolRecursively(this Transform targetTransform, bool useCoroutine = true)
   {
     // Children are handled before their parent, so nested poolables despawn bottom-up.
     foreach (var childTransform in targetTransform.GetChildList())

@@ -1,5 +1,5 @@
 using System.Collections;
-using BallSaltr;
+using static BallSaltr;
 using DG.Tweening;
 using Welnora.Core.UI;
 using Welnora.Jump;
@@ -67,7 +67,7 @@ public class RewardPopup : Popup
 		});
 
 		// The gems are credited as soon as the popup shows, before the player taps OK.
-		_rewardAmount = FeatureChests.GetRewardBasedOnRange("common");
+		_rewardAmount = BallSaltr.FeatureChests.GetRewardBasedOnRange("common");
 		ScoreManager.Instance.UpdateExtraGems(_rewardAmount);
 
 		DOVirtual.DelayedCall(1.6f, GenerateRewardAmount);

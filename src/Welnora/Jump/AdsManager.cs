@@ -304,9 +304,9 @@ namespace Welnora.Jump
             CheckIncentivizedAvailabilityForAllLocations();
         }
 
-        public void AdWillDisplay(string location, AdType adType)
+        public void AdWillDisplay(string location, PublishingSDK.AdType adType)
         {
-            if (adType == AdType.INTERSTITIAL)
+            if (adType == PublishingSDK.AdType.INTERSTITIAL)
             {
                 UIManager.Instance.ShowAdsBackground();
                 AudioPlayer.Instance.TemporaryMuteMusic();
@@ -315,7 +315,7 @@ namespace Welnora.Jump
                     UIManager.Instance.PausePopup.Show();
                 }
             }
-            if (adType == AdType.INCENTIVIZED)
+            if (adType == PublishingSDK.AdType.INCENTIVIZED)
             {
                 // The reward flag is cleared at display time; only an AdReward callback before
                 // close turns it into Completed.
@@ -327,30 +327,30 @@ namespace Welnora.Jump
             }
         }
 
-        public void AdWillNotDisplay(string location, AdNotDisplayReason reason, AdType adType)
+        public void AdWillNotDisplay(string location, AdNotDisplayReason reason, PublishingSDK.AdType adType)
         {
-            if (adType == AdType.INTERSTITIAL)
+            if (adType == PublishingSDK.AdType.INTERSTITIAL)
             {
                 // Clears the scheduled flag and advances the UI flow, so a failed interstitial
                 // does not block the next step.
                 InterstitialScheduled = false;
                 UIManager.Instance.IntersitialStepFinished();
             }
-            if (adType == AdType.INCENTIVIZED)
+            if (adType == PublishingSDK.AdType.INCENTIVIZED)
             {
                 IncentivizedAdCloseEvent(IncentivizedAdStatus.Failed);
             }
             UIManager.Instance.Loading.Hide();
         }
 
-        public void AdWasClosed(string location, AdType adType)
+        public void AdWasClosed(string location, PublishingSDK.AdType adType)
         {
-            if (adType == AdType.INTERSTITIAL)
+            if (adType == PublishingSDK.AdType.INTERSTITIAL)
             {
                 InterstitialScheduled = false;
                 UIManager.Instance.IntersitialStepFinished();
             }
-            if (adType == AdType.INCENTIVIZED)
+            if (adType == PublishingSDK.AdType.INCENTIVIZED)
             {
                 Time.timeScale = 1f;
                 // A rewarded ad closed without an AdReward callback reports Failed.

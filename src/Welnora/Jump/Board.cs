@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Welnora.Core.Utils;
-using Welnora.Insider.Dispatcher;
 using Welnora.Jump.Common;
 using SaltrSDK.Domain.Model;
 using SaltrSDK.Domain.Model.Canvas;

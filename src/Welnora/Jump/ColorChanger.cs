@@ -3,17 +3,6 @@ using UnityEngine;
 
 namespace Welnora.Jump
 {
-    public enum ChangableObjects
-    {
-        Branch,
-        Wall,
-        SpikeBody,
-        SpikeShadow,
-        SpikeHighlight,
-        Background,
-        Random
-    }
-	
     /// <summary>
     /// Base class for components that recolour themselves when the theme changes. Subclasses put
     /// the colour into their own component through ApplyColorChange.

@@ -9,7 +9,6 @@ using Soomla;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Utils;
-using Logger = Welnora.Core.Logger;
 
 namespace Welnora.Jump
 {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
 using DG.Tweening;
-using BallSaltr;
+using static BallSaltr;
 using Welnora.GamePlatform;
 using Welnora.Core.UI;
 using PathologicalGames;
@@ -518,7 +518,7 @@ namespace Welnora.Jump
 		{
 			// The item is granted first and the hero's price is then taken in gems.
 			StoreInventory.GiveItem(heroName, 1);
-			PurchaseController.Instance.TakeCurrency(Product.CurrencyType.Gem, FeatureHeroes.GetHeroPrice(heroName));
+			PurchaseController.Instance.TakeCurrency(Soomla.Product.CurrencyType.Gem, FeatureHeroes.GetHeroPrice(heroName));
 		}
 		
 		// Show level end popup

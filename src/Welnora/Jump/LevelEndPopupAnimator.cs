@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using Welnora.Core.UI;
-using Welnora.Unity.Extensions;
 
 namespace Welnora.Jump
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Logger = Welnora.Core.Logger;
 
 namespace Welnora.Jump
 {

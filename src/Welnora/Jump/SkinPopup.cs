@@ -261,7 +261,7 @@ namespace Welnora.Jump {
 
         private void UpdateHintText() {
             if (HeroSkinManager.Instance.GetNextToUnlockHeroId() != null) {
-                var currentGems = _purchaseController.GetCurrencyBalance(Product.CurrencyType.Gem);
+                var currentGems = _purchaseController.GetCurrencyBalance(Soomla.Product.CurrencyType.Gem);
                 var gemsForNextHero = HeroSkinManager.Instance.GetPriceOfNextHeroToUnlock();
 
                 _unlockHintTxt.text = "" + currentGems + "/" + gemsForNextHero;
@@ -384,7 +384,7 @@ namespace Welnora.Jump {
         /// gives more than 1.
         /// </summary>
         private float CalculateGaugePercentage() {
-            float tmp = _purchaseController.GetCurrencyBalance(Product.CurrencyType.Gem);
+            float tmp = _purchaseController.GetCurrencyBalance(Soomla.Product.CurrencyType.Gem);
             return tmp / HeroSkinManager.Instance.GetPriceOfNextHeroToUnlock();
         }
 

@@ -78,7 +78,7 @@ namespace Welnora.Core.Utils
 		/// IsDefined is case-sensitive, so the ignoreCase flag in Parse below never changes the
 		/// outcome.
 		/// </summary>
-		public static bool TryParseEnum<T>(string enumStringValue, out T t)
+		public static bool TryParseEnum<T>(this string enumStringValue, out T t)
 		{
 			var enumType = typeof(T);
 

@@ -9,5 +9,10 @@ namespace Welnora.Jump.Common
     {
         Clockwise = -1,
         CounterClockwise = 1,
+        /// <summary>
+        /// The values are -1 and 1, so a cast to int can directly scale an angle or speed.
+        /// </summary>
+        RotateCCW = -1,
+        RotateCW = 1
     }
 }

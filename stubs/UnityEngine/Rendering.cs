@@ -1,0 +1,234 @@
+// Stand-in for the Unity engine (not available here): nothing is drawn. Renderers, materials,
+// sprites, particles and cameras only hold the state the game sets and reads; an AudioSource
+// prints what it would play.
+using System;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public sealed class SerializeField : Attribute { }
+    public sealed class HideInInspector : Attribute { }
+    public sealed class ExecuteInEditMode : Attribute { }
+    public sealed class DisallowMultipleComponent : Attribute { }
+
+    public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+    public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
+    public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
+    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+    public sealed class TextAreaAttribute : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0, m_Type1;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+    }
+
+    public class Shader : Object { }
+
+    public class Texture : Object
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    }
+
+    /// <summary>Art is not here: a sprite is a named blank placeholder.</summary>
+    public class Sprite : Object
+    {
+        public Sprite() { }
+        public Sprite(string name) { this.name = name; }
+        public Rect rect { get; set; }
+        public Texture2D texture { get; set; }
+    }
+
+    public class Material : Object
+    {
+        public Material() { color = Color.white; }
+        public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
+
+        public Color color { get; set; }
+        public Texture mainTexture { get; set; }
+        public Shader shader { get; set; }
+        public int renderQueue { get; set; }
+    }
+
+    public class Mesh : Object { }
+
+    public class MeshFilter : Component
+    {
+        public Mesh mesh { get; set; }
+        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
+    }
+
+    public class Bounds
+    {
+        public Vector3 center;
+        public Vector3 size;
+        public Vector3 extents { get { return size / 2; } }
+        public Vector3 min { get { return center - extents; } }
+        public Vector3 max { get { return center + extents; } }
+    }
+
+    public class Renderer : Component
+    {
+        private Material[] _materials = { new Material() };
+
+        public bool enabled { get; set; } = true;
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+        public Bounds bounds { get { return new Bounds { center = transform.position, size = transform.lossyScale }; } }
+
+        /// <summary>This renderer's own materials (Unity copies them on first access; here they are its own from the start).</summary>
+        public Material[] materials
+        {
+            get { return _materials; }
+            set { _materials = value.ToArray(); }
+        }
+
+        public Material[] sharedMaterials { get { return _materials; } set { materials = value; } }
+        public Material material { get { return _materials[0]; } set { _materials[0] = value; } }
+        public Material sharedMaterial { get { return material; } set { material = value; } }
+    }
+
+    public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+        public bool flipX { get; set; }
+        public Vector2 size { get; set; } = Vector2.one;
+    }
+
+    public class ParticleSystem : Component
+    {
+        public struct MainModule
+        {
+            private readonly ParticleSystem _system;
+            internal MainModule(ParticleSystem system) { _system = system; }
+            public Color startColor { get { return _system._startColor; } set { _system._startColor = value; } }
+            public float duration { get { return _system._duration; } }
+        }
+
+        internal Color _startColor = Color.white;
+        internal float _duration = 1f;
+
+        public bool isPlaying { get; private set; }
+        public MainModule main { get { return new MainModule(this); } }
+
+        public void Play() { isPlaying = true; }
+        public void Play(bool withChildren) { Play(); }
+        public void Stop() { isPlaying = false; }
+        public void Stop(bool withChildren) { Stop(); }
+        public void Clear() { }
+        public void Clear(bool withChildren) { }
+    }
+
+    /// <summary>A blank placeholder clip with the length the host gives it.</summary>
+    public class AudioClip : Object
+    {
+        public float length { get; set; } = 1f;
+        public AudioClip() { }
+        public AudioClip(string name) { this.name = name; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public float pitch { get; set; } = 1f;
+        public bool mute { get; set; }
+        public bool loop { get; set; }
+        public bool playOnAwake { get; set; }
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = true;
+            if (!mute && clip != null) Engine.Print("[sound] " + clip.name + (loop ? " (loop)" : ""));
+        }
+
+        public void PlayOneShot(AudioClip oneShot)
+        {
+            if (!mute && oneShot != null) Engine.Print("[sound] " + oneShot.name);
+        }
+
+        public void Stop() { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+    }
+
+    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+
+    public static class RenderSettings
+    {
+        public static Color fogColor { get; set; }
+    }
+
+    public class Camera : Behaviour
+    {
+        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
+        public bool orthographic = true;
+        public float orthographicSize = 6.4f;
+        public float fieldOfView = 60f;
+        public Color backgroundColor = Color.black;
+        public int cullingMask = -1;
+
+        /// <summary>The first active camera tagged MainCamera.</summary>
+        public static Camera main
+        {
+            get { return Engine.ActiveComponents<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); }
+        }
+
+        public int pixelWidth { get { return Screen.width; } }
+        public int pixelHeight { get { return Screen.height; } }
+        public float aspect { get { return (float)pixelWidth / pixelHeight; } }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            float unitsPerPixel = 2f * orthographicSize / pixelHeight;
+            var local = new Vector3((position.x - pixelWidth / 2f) * unitsPerPixel, (position.y - pixelHeight / 2f) * unitsPerPixel, position.z);
+            return transform.TransformPoint(local);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            float pixelsPerUnit = pixelHeight / (2f * orthographicSize);
+            var local = transform.InverseTransformPoint(position);
+            return new Vector3(local.x * pixelsPerUnit + pixelWidth / 2f, local.y * pixelsPerUnit + pixelHeight / 2f, local.z);
+        }
+    }
+
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode { get; set; }
+        public Camera worldCamera { get; set; }
+        public int sortingOrder { get; set; }
+        public bool overrideSorting { get; set; }
+        public float planeDistance { get; set; } = 100f;
+    }
+
+    /// <summary>Groups the UI below it: alpha, interactable and raycast blocking.</summary>
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1f;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+        public bool ignoreParentGroups { get; set; }
+    }
+
+    public class Light : Behaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public float intensity { get; set; } = 1f;
+    }
+}

@@ -1,0 +1,263 @@
+// Stand-in for the Unity engine (not available here): time, input, screen, device, application,
+// logging, saved preferences, resources and scene loading.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        private static float s_timeScale = 1f;
+        private static float s_sceneLoadTime;
+        internal static bool InFixedStep;
+        private static float s_deltaTime;
+
+        public static float time { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float realtimeSinceStartup { get { return unscaledTime; } }
+        public static float timeSinceLevelLoad { get { return time - s_sceneLoadTime; } }
+        public static int frameCount { get; private set; }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float deltaTime { get { return InFixedStep ? fixedDeltaTime : s_deltaTime; } }
+        public static float smoothDeltaTime { get { return s_deltaTime; } }
+
+        public static float timeScale
+        {
+            get { return s_timeScale; }
+            set { s_timeScale = Math.Max(0f, value); }
+        }
+
+        internal static void BeginFrame(float dt)
+        {
+            frameCount++;
+            unscaledDeltaTime = dt;
+            unscaledTime += dt;
+            s_deltaTime = dt * s_timeScale;
+            time += s_deltaTime;
+        }
+
+        internal static void OnSceneLoaded() { s_sceneLoadTime = time; }
+
+        internal static void Reset()
+        {
+            time = unscaledTime = unscaledDeltaTime = s_deltaTime = s_sceneLoadTime = 0;
+            frameCount = 0;
+            s_timeScale = 1f;
+            fixedDeltaTime = 0.02f;
+        }
+    }
+
+    public enum KeyCode { None = 0, Escape = 27, Space = 32, Mouse0 = 323 }
+
+    public static class Input
+    {
+        private static bool s_mouseDownQueued, s_mouseDown, s_escapeQueued, s_escape;
+
+        public static Vector3 mousePosition { get; set; } = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+
+        public static bool GetMouseButtonDown(int button) { return button == 0 && s_mouseDown; }
+        public static bool GetMouseButton(int button) { return button == 0 && s_mouseDown; }
+        public static bool GetMouseButtonUp(int button) { return false; }
+        public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape ? s_escape : key == KeyCode.Mouse0 && s_mouseDown; }
+        public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
+
+        /// <summary>The host's tap: the mouse button is down during the next frame.</summary>
+        public static void QueueTap() { s_mouseDownQueued = true; }
+
+        /// <summary>The host's back key: Escape is down during the next frame.</summary>
+        public static void QueueBackKey() { s_escapeQueued = true; }
+
+        internal static void BeginFrame()
+        {
+            s_mouseDown = s_mouseDownQueued;
+            s_escape = s_escapeQueued;
+            s_mouseDownQueued = s_escapeQueued = false;
+        }
+
+        internal static void EndFrame() { s_mouseDown = s_escape = false; }
+    }
+
+    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 1080;
+        public static int height { get; set; } = 1920;
+        public static float dpi { get { return 420f; } }
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
+        public static bool autorotateToPortrait { get; set; } = true;
+        public static bool autorotateToPortraitUpsideDown { get; set; } = true;
+        public static bool autorotateToLandscapeLeft { get; set; } = true;
+        public static bool autorotateToLandscapeRight { get; set; } = true;
+
+        internal static void Reset()
+        {
+            width = 1080;
+            height = 1920;
+            orientation = ScreenOrientation.Portrait;
+        }
+    }
+
+    public enum DeviceType { Unknown, Handheld, Console, Desktop }
+
+    /// <summary>The host stands in for a mid-range phone.</summary>
+    public static class SystemInfo
+    {
+        public static string deviceModel { get; set; } = "Host Phone";
+        public static string deviceUniqueIdentifier { get { return "host-device"; } }
+        public static string operatingSystem { get { return "Android OS 10 / API-29"; } }
+        public static int systemMemorySize { get; set; } = 3072;
+        public static int processorCount { get { return Environment.ProcessorCount; } }
+        public static int graphicsMemorySize { get; set; } = 1024;
+        public static DeviceType deviceType { get { return DeviceType.Handheld; } }
+    }
+
+    public enum SystemLanguage { Arabic = 1, Indonesian = 20, Thai = 36, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Korean = 23, Portuguese = 28, Russian = 30, Spanish = 34, Turkish = 37, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
+    public enum RuntimePlatform { Android = 11, IPhonePlayer = 8, LinuxPlayer = 13 }
+
+    public static class Application
+    {
+        public static string persistentDataPath
+        {
+            get
+            {
+                Directory.CreateDirectory(Engine.DataPath);
+                return Engine.DataPath;
+            }
+        }
+
+        public static string version { get { return "1.0.0"; } }
+        public static string identifier { get { return "com.example.ballgame"; } }
+        public static int targetFrameRate { get; set; } = 60;
+        public static bool isEditor { get { return false; } }
+        public static bool isMobilePlatform { get { return true; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+
+        /// <summary>There is no browser here: the address is printed.</summary>
+        public static void OpenURL(string url) { Engine.Print("[open url] " + url); }
+
+        /// <summary>Ends the host after the current command.</summary>
+        public static void Quit()
+        {
+            Engine.Print("[quit]");
+            Engine.QuitRequested = true;
+        }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Engine.Print("[log] " + message); }
+        public static void LogWarning(object message) { Engine.Print("[warning] " + message); }
+        public static void LogError(object message) { Engine.Print("[error] " + message); }
+
+        public static void LogException(Exception exception)
+        {
+            Engine.Errors.Add(exception);
+            Engine.Print("[exception] " + exception);
+        }
+
+        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
+    }
+
+    /// <summary>Kept in a file in persistentDataPath, written at every change, so it survives a restart.</summary>
+    public static class PlayerPrefs
+    {
+        private class Store
+        {
+            public Dictionary<string, int> Ints = new Dictionary<string, int>();
+            public Dictionary<string, float> Floats = new Dictionary<string, float>();
+            public Dictionary<string, string> Strings = new Dictionary<string, string>();
+        }
+
+        private static Store s_store;
+
+        private static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+
+        private static Store Data
+        {
+            get
+            {
+                if (s_store == null)
+                {
+                    s_store = File.Exists(FilePath) ? JsonConvert.DeserializeObject<Store>(File.ReadAllText(FilePath)) : new Store();
+                }
+                return s_store;
+            }
+        }
+
+        internal static void Reload() { s_store = null; }
+
+        /// <summary>Every key with its value, for the host's prefs command.</summary>
+        public static IEnumerable<KeyValuePair<string, object>> All()
+        {
+            return Data.Ints.Select(p => new KeyValuePair<string, object>(p.Key, p.Value))
+                .Concat(Data.Floats.Select(p => new KeyValuePair<string, object>(p.Key, p.Value)))
+                .Concat(Data.Strings.Select(p => new KeyValuePair<string, object>(p.Key, p.Value)))
+                .OrderBy(p => p.Key, StringComparer.Ordinal);
+        }
+
+        public static int GetInt(string key, int defaultValue = 0) { int v; return Data.Ints.TryGetValue(key, out v) ? v : defaultValue; }
+        public static float GetFloat(string key, float defaultValue = 0f) { float v; return Data.Floats.TryGetValue(key, out v) ? v : defaultValue; }
+        public static string GetString(string key, string defaultValue = "") { string v; return Data.Strings.TryGetValue(key, out v) ? v : defaultValue; }
+
+        public static void SetInt(string key, int value) { Remove(key); Data.Ints[key] = value; Save(); }
+        public static void SetFloat(string key, float value) { Remove(key); Data.Floats[key] = value; Save(); }
+        public static void SetString(string key, string value) { Remove(key); Data.Strings[key] = value; Save(); }
+
+        public static bool HasKey(string key) { return Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key); }
+
+        public static void DeleteKey(string key) { Remove(key); Save(); }
+
+        public static void DeleteAll()
+        {
+            s_store = new Store();
+            Save();
+        }
+
+        public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Data)); }
+
+        private static void Remove(string key)
+        {
+            Data.Ints.Remove(key);
+            Data.Floats.Remove(key);
+            Data.Strings.Remove(key);
+        }
+    }
+
+    public static class Resources
+    {
+        /// <summary>The prefab the host registered under path (Engine.RegisterPrefab), or null.</summary>
+        public static Object Load(string path) { return Engine.LoadPrefab(path); }
+        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            return Engine.LiveObjects.Cast<Object>().Concat(Engine.LiveObjects.SelectMany(go => go._components)).OfType<T>().ToArray();
+        }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public bool isLoaded { get { return name != null; } }
+    }
+
+    public enum LoadSceneMode { Single, Additive }
+
+    public static class SceneManager
+    {
+        /// <summary>As in Unity, the load happens at the end of the frame.</summary>
+        public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
+        public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestScene(sceneName); }
+        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
+    }
+}
