@@ -498,6 +498,7 @@ namespace Welnora.Jump
             _uiManager.DisableComponentsNotNeededDuringGameplay();
             DisplayLevelName();
             IsGameStarted = true;
+            _adsManager.LevelStarted();
 
             GameStartedEvent();
 
