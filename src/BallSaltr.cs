@@ -95,6 +95,7 @@ public class BallSaltr : SaltrUnity
 		DefaultLevel = level;
 		// Features are parsed again now that the remote data has arrived.
 		UpdateFeatures();
+		UpdateAnalyticsExperiments();
 
 		Soomla.PurchaseController.Instance.UpdateData();
 		// Needs an object at "Utils/Bugsnag" in the scene, or this throws.

@@ -54,10 +54,19 @@ namespace UnityEngine
         public void Dispose() { }
     }
 
+    /// <summary>Fields as a URL-encoded form body.</summary>
     public class WWWForm
     {
-        public void AddField(string fieldName, string value) { }
-        public void AddField(string fieldName, string value, System.Text.Encoding e) { }
+        private string _data = "";
+
+        public void AddField(string fieldName, string value) { AddField(fieldName, value, System.Text.Encoding.UTF8); }
+
+        public void AddField(string fieldName, string value, System.Text.Encoding e)
+        {
+            _data += (_data.Length == 0 ? "" : "&") + WWW.EscapeURL(fieldName) + "=" + WWW.EscapeURL(value);
+        }
+
+        public byte[] data { get { return System.Text.Encoding.UTF8.GetBytes(_data); } }
     }
 
     public class AssetBundle : Object
