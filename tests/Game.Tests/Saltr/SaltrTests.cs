@@ -47,9 +47,9 @@ namespace Game.Tests.Saltr
             chests.Update(saltr.GetFeatureProperties("CHESTS", FeatureChests.Validate));
 
             Assert.Equal((12f, 3f), (gameSettings.Force, gameSettings.Gravity));
-            Assert.Equal(new[] { "Default", "Watermelon", "Donut", "Rugby", "Pumpkin", "Lemon", "Soldier", "Doctor", "Panda", "Burger" }, heroOrder.OrderList);
+            Assert.Equal(new[] { "Watermelon", "Donut", "Rugby", "Pumpkin", "Lemon", "Soldier", "Doctor", "Panda", "Burger" }, heroOrder.OrderList);
             Assert.True(heroes.heroesInfo.ContainsKey("Burger"));
-            Assert.Equal(15, heroes.GetHeroPrice("Watermelon"));
+            Assert.Equal(15, heroes.GetHeroPrice("Donut"));
             Assert.Contains(chests.ChestTokenBasedOnAppearRate, new[] { "large", "rare", "superRare" });
             Assert.InRange(chests.GetRewardBasedOnRange("rare"), 20, 40);
             Assert.Empty(Engine.Errors);
