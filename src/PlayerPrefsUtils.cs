@@ -44,6 +44,11 @@ public static class PlayerPrefsUtils
         SetFlag(LicenseShowedKey, true);
     }
 
+    public static bool IsLicenseShowed()
+    {
+        return GetFlag(LicenseShowedKey, false);
+    }
+
     public static int GetBestScore()
     {
         return PlayerPrefs.GetInt(BestScoreKey, 0);
