@@ -56,6 +56,19 @@ namespace Host
             return toggle;
         }
 
+        /// <summary>Sets a serialized field (any visibility) as the scene file would.</summary>
+        public static T Wire<T>(T component, string field, object value) where T : Component
+        {
+            for (var type = component.GetType(); type != null; type = type.BaseType)
+            {
+                var info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                if (info == null) continue;
+                info.SetValue(component, value);
+                return component;
+            }
+            throw new ArgumentException(component.GetType().Name + " has no field " + field);
+        }
+
         /// <summary>A controller whose "Show" and "Hide" clips send the popup animator's events.</summary>
         public static RuntimeAnimatorController PopupClips(string name = "Popup")
         {
