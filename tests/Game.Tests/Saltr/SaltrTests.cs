@@ -1,93 +1,79 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using Ball.Saltr;
+using Host;
 using Managers;
-using SaltrSDK;
 using SaltrSDK.Domain;
 using SaltrSDK.Domain.Model;
 using SaltrSDK.Network;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Welnora.Jump;
 using Xunit;
 
 namespace Game.Tests.Saltr
 {
     /// <summary>
-    /// The SDK and the Feature classes called as BallSaltr calls them (BallSaltr itself waits for
-    /// GameManager, PurchaseController and BallAnalytics to build).
+    /// The remote configuration as the game's boot uses it: BallSaltr on the Menu scene's
+    /// GameManager reads the features at Awake and loads the level on InitBallSaltr.
     /// </summary>
     public class SaltrTests : GameTest
     {
-        private static SaltrUnity StartSaltr()
-        {
-            return Engine.Build(() => new GameObject("GameManager").AddComponent<SaltrUnity>());
-        }
+        private static BallSaltr BallSaltr { get { return Object.FindObjectOfType<BallSaltr>(); } }
 
-        private static SLTLevel LoadLevel(SaltrUnity saltr)
+        private SLTLevel LoadLevel()
         {
-            SLTLevel loaded = null;
-            saltr.LoadLevelContentSuccess += level => loaded = level;
-            saltr.LoadLevelContent("LevelCollection", saltr.GetGameFeatureLevels("LevelCollection")[0], true);
-            Engine.Step();
-            return loaded;
+            GameHost.Boot();
+            Run("wait 0.1");
+            return BallSaltr.DefaultLevel;
         }
 
         [Fact]
         public void FeaturesAreParsedFromTheAppDataTheSdkHoldsAtAwake()
         {
-            var saltr = StartSaltr();
-            var gameSettings = new FeatureGameSettings();
-            var heroes = new FeatureHeroInfo();
-            var heroOrder = new FeatureHeroOrder();
-            var chests = new FeatureChests();
-            gameSettings.Update(saltr.GetFeatureProperties("GameSettings", FeatureGameSettings.Validate));
-            heroes.Update(saltr.GetFeatureProperties("HEROINFO", FeatureHeroInfo.Validate));
-            heroOrder.Update(saltr.GetFeatureProperties("HEROORDER", FeatureHeroOrder.Validate));
-            chests.Update(saltr.GetFeatureProperties("CHESTS", FeatureChests.Validate));
+            GameHost.Boot();
+            Assert.Null(BallSaltr.DefaultLevel);
 
-            Assert.Equal((12f, 3f), (gameSettings.Force, gameSettings.Gravity));
-            Assert.Equal(new[] { "Watermelon", "Donut", "Rugby", "Pumpkin", "Lemon", "Soldier", "Doctor", "Panda", "Burger" }, heroOrder.OrderList);
-            Assert.True(heroes.heroesInfo.ContainsKey("Burger"));
-            Assert.Equal(15, heroes.GetHeroPrice("Donut"));
-            Assert.Contains(chests.ChestTokenBasedOnAppearRate, new[] { "large", "rare", "superRare" });
-            Assert.InRange(chests.GetRewardBasedOnRange("rare"), 20, 40);
+            Assert.Equal((12f, 3f), (BallSaltr.FeatureGameSettings.Force, BallSaltr.FeatureGameSettings.Gravity));
+            Assert.Equal(new[] { "Watermelon", "Donut", "Rugby", "Pumpkin", "Lemon", "Soldier", "Doctor", "Panda", "Burger" }, BallSaltr.FeatureHeroOrder.OrderList);
+            Assert.Contains(BallSaltr.FeatureChests.ChestTokenBasedOnAppearRate, new[] { "large", "rare", "superRare" });
+            Assert.InRange(BallSaltr.FeatureChests.GetRewardBasedOnRange("rare"), 20, 40);
+            Run("wait 0.1");
+            Assert.True(BallSaltr.FeatureHeroes.heroesInfo.ContainsKey("Burger"));
+            Assert.Equal(15, BallSaltr.FeatureHeroes.GetHeroPrice("Donut"));
             Assert.Empty(Engine.Errors);
         }
 
         [Fact]
-        public void NewAppDataIsReadAndARejectedFeatureIsReportedAndKeepsItsValues()
+        public void ARejectedFeatureIsReportedAndStopsTheFeaturesAfterIt()
         {
-            var saltr = StartSaltr();
-            var gameSettings = new FeatureGameSettings();
-            var fbLike = new FeatureFbLike();
-            fbLike.Update(saltr.GetFeatureProperties("FBLIKE", FeatureFbLike.Validate));
-            Assert.Equal(5, fbLike.StripeReward);
-
+            LoadLevel();
             var appData = SLTDownloadManager.DataFiles["getAppData.json"];
             SLTDownloadManager.DataFiles["getAppData.json"] = appData.Replace("""\"Force\": 12""", """\"Force\": 20""")
-                .Replace("""\"FBLikeStripeReward\": 5""", """\"FBLikeStripeReward\": 5.5""");
-            saltr.GetAppData(new SLTBasicProperties(new Dictionary<string, object>()) { AppVersion = saltr.ApplicationVersion }, new Dictionary<string, object>());
-            Engine.Step();
+                .Replace("""\"FBLikeStripeReward\": 5""", """\"FBLikeStripeReward\": 5.5""")
+                .Replace("""\"RateUsStripeShowFrequency\": [2, 3]""", """\"RateUsStripeShowFrequency\": [7, 8]""");
+            Run("pause", "resume", "wait 0.1");
+            GameManager.isRealoadSaltrLevel = true;
+            BallSaltr.InitBallSaltr();
+            Run("wait 0.1");
 
-            gameSettings.Update(saltr.GetFeatureProperties("GameSettings", FeatureGameSettings.Validate));
-            Assert.Equal(20f, gameSettings.Force);
-            Assert.ThrowsAny<Exception>(() => fbLike.Update(saltr.GetFeatureProperties("FBLIKE", FeatureFbLike.Validate)));
+            Assert.Equal(20f, BallSaltr.FeatureGameSettings.Force);
             Assert.True(Printed("[bugsnag] FBLikeValidationFailed"));
-            Assert.Equal(5, fbLike.StripeReward);
+            Assert.True(Printed("FeatureParsingError"));
+            Assert.Equal(5, BallSaltr.FeatureFbLike.StripeReward);
+            Assert.Equal(2, BallSaltr.FeatureRateUs.StripeFrequency[0]);
         }
 
         [Fact]
         public void LevelContentBecomesCanvasBoardsWithEveryAssetTypeTheBoardBuilds()
         {
-            var boards = LoadLevel(StartSaltr()).Content.CanvasBoards;
+            var boards = LoadLevel().Content.CanvasBoards;
 
             var moving = boards["moving"];
             var pipe = moving.AssetsByLayerToken["pipes"][0];
             Assert.Equal((700f, "PipeMoving", 150f, 500f, 2f, "default"), (moving.Height, pipe.Token, pipe.X, pipe.Y, pipe.ScaleX, pipe.State.Token));
             Assert.Equal(new[] { "speed_50" }, pipe.Tags);
             Assert.Equal((350f, 500f, "pause_300"), (pipe.AltPositions[1].X, pipe.AltPositions[1].Y, pipe.AltPositions[1].Tags.Single()));
-            Assert.Equal("Clockwise", boards["spin1"].AssetsByLayerIndex[0][0].State.Token);
+            Assert.Equal("RotateCW", boards["spin1"].AssetsByLayerIndex[0][0].State.Token);
             var tokens = boards.Values.SelectMany(b => b.AssetsByLayerToken["pipes"]).Select(a => a.Token).Distinct().OrderBy(t => t);
             Assert.Equal(Enum.GetNames(typeof(AssetType)).Where(t => t != "QuestionChest").OrderBy(t => t), tokens);
             Assert.Empty(Engine.Errors);
@@ -96,12 +82,8 @@ namespace Game.Tests.Saltr
         [Fact]
         public void EasyBoardsComeFirstThenTheOthersByTheRandomizationRange()
         {
-            var saltr = StartSaltr();
-            var boards = LoadLevel(saltr).Content.CanvasBoards;
-            var randomization = new FeatureBoardRandomization();
-            randomization.Update(saltr.GetFeatureProperties("BoardRandomization", null));
-
-            var saltrBoards = new SaltrBoardManager(boards, randomization.Range);
+            var boards = LoadLevel().Content.CanvasBoards;
+            var saltrBoards = new SaltrBoardManager(boards, BallSaltr.FeatureBoardRandomization.Range);
             var easyBoards = new EasyGameplaySaltrBoardManager(boards, 0);
             var names = Enumerable.Range(0, 6).Select(i => (easyBoards.GetNextBoard() ?? saltrBoards.GetNextBoard()).Token).ToList();
 
