@@ -44,24 +44,18 @@ namespace DG.Tweening
         public Tween Play() { _playing = true; return this; }
         public Tween Pause() { _playing = false; return this; }
 
-        public void Kill(bool complete = false)
-        {
-            if (complete) Goto(Length);
-            TweenRunner.s_tweens.Remove(this);
-        }
-
         /// <summary>One frame of a tween that plays on its own (not inside a sequence).</summary>
         internal void Step()
         {
             if (!_playing || _frame == Time.frameCount) return;
             if (Dead)
             {
-                Kill();
+                this.Kill();
                 return;
             }
             _time += _unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
             Goto(_time);
-            if (_complete) Kill();
+            if (_complete) this.Kill();
         }
 
         /// <summary>Goes forward to t seconds after the tween's start, delay included.</summary>
@@ -199,6 +193,17 @@ namespace DG.Tweening
         public static void Kill(object target, bool complete = false)
         {
             foreach (var t in TweenRunner.s_tweens.Where(t => ReferenceEquals(t._target, target)).ToList()) t.Kill(complete);
+        }
+    }
+
+    /// <summary>Kill is an extension, so the callers' Kill on a tween they never made (null) does nothing.</summary>
+    public static class TweenExtensions
+    {
+        public static void Kill(this Tween t, bool complete = false)
+        {
+            if (t == null) return;
+            if (complete) t.Goto(t.Length);
+            TweenRunner.s_tweens.Remove(t);
         }
     }
 
