@@ -82,7 +82,17 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+        /// <summary>Seen by an active camera: the bounds overlap its orthographic view.</summary>
+        public bool isVisible
+        {
+            get
+            {
+                var b = bounds;
+                return enabled && gameObject.activeInHierarchy && Engine.ActiveComponents<Camera>().Any(c => c.enabled
+                    && Mathf.Abs(b.center.x - c.transform.position.x) <= Mathf.Abs(b.extents.x) + c.orthographicSize * c.aspect
+                    && Mathf.Abs(b.center.y - c.transform.position.y) <= Mathf.Abs(b.extents.y) + c.orthographicSize);
+            }
+        }
         public Bounds bounds { get { return new Bounds { center = transform.position, size = transform.lossyScale }; } }
 
         /// <summary>This renderer's own materials (Unity copies them on first access; here they are its own from the start).</summary>
