@@ -143,8 +143,10 @@ namespace Host
             var text = go.GetComponent<Text>();
             var toggle = go.GetComponent<Toggle>();
             var button = go.GetComponent<Button>();
+            var image = go.GetComponent<Image>();
             var description = new StringBuilder();
             if (text != null) description.Append(" \"" + text.text + "\"");
+            if (image != null && image.sprite != null) description.Append(" <" + image.sprite.name + ">");
             if (toggle != null) description.Append(toggle.isOn ? " [on]" : " [off]");
             if (button != null && !button.IsInteractable()) description.Append(" [disabled]");
             return description.ToString();

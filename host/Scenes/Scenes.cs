@@ -113,6 +113,7 @@ namespace Host
             cameraMover.gameObject.AddComponent<Animator>().runtimeAnimatorController =
                 new RuntimeAnimatorController("IntroCamera").Clip(RuntimeAnimatorController.EntryClip, 0f, 0f, "StartCmeraMove");
 
+            Add<EventSystem>("EventSystem");
             var canvas = Ui("Canvas", null);
             var skip = Button("BtnSkip", canvas.transform);
             var buttonsAnimator = canvas.AddComponent<Animator>();

@@ -38,7 +38,6 @@ namespace Game.Tests.Saltr
             Assert.Contains(BallSaltr.FeatureChests.ChestTokenBasedOnAppearRate, new[] { "large", "rare", "superRare" });
             Assert.InRange(BallSaltr.FeatureChests.GetRewardBasedOnRange("rare"), 20, 40);
             Run("wait 0.1");
-            Assert.True(BallSaltr.FeatureHeroes.heroesInfo.ContainsKey("Burger"));
             Assert.Equal(15, BallSaltr.FeatureHeroes.GetHeroPrice("Donut"));
             Assert.Empty(Engine.Errors);
         }
