@@ -38,6 +38,16 @@ namespace Game.Tests
             if (boot) GameHost.Boot();
         }
 
+        /// <summary>A start of the program by a player who has accepted the licence and seen the
+        /// intro: it goes straight to the Level scene's title screen.</summary>
+        protected void StartAtTitleScreen()
+        {
+            PlayerPrefsUtils.SetLicenseShowed();
+            PlayerPrefsUtils.SetIsIntroDisplayed(true);
+            GameHost.Boot();
+            Run("wait 1");
+        }
+
         protected void Run(params string[] commands)
         {
             foreach (var command in commands) GameHost.Execute(command);
