@@ -12,7 +12,6 @@ namespace UnityEngine
         public Vector2 velocity;
         public float angularVelocity;
         public float gravityScale = 1f;
-        public float rotation;
         public float mass = 1f;
         public bool isKinematic;
         public bool simulated = true;
@@ -23,10 +22,20 @@ namespace UnityEngine
             set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
         }
 
+        /// <summary>The body's angle around z in degrees, that of its object.</summary>
+        public float rotation
+        {
+            get
+            {
+                var z = transform.eulerAngles.z;
+                return z > 180f ? z - 360f : z;
+            }
+            set { MoveRotation(value); }
+        }
+
         /// <summary>Turns the body (and its object) to angle degrees around z.</summary>
         public void MoveRotation(float angle)
         {
-            rotation = angle;
             var euler = transform.eulerAngles;
             transform.eulerAngles = new Vector3(euler.x, euler.y, angle);
         }
