@@ -12,8 +12,12 @@ namespace Host
     /// </summary>
     public static partial class Scenes
     {
+        /// <summary>The layer of the obstacles and spikes; a revived ball (layer 20) passes through it while it blinks.</summary>
+        public const int ObstacleLayer = 10;
+
         static partial void BuildAdsUi(Transform ui)
         {
+            Physics2D.IgnoreLayerCollision(20, ObstacleLayer);
             BuildRevivePopup(ui);
             BuildChestPopup(ui);
             BuildVideoPopup(ui);

@@ -81,6 +81,7 @@ namespace Host
         private static GameObject Collider<T>(GameObject go, string tag, bool trigger) where T : Collider2D
         {
             go.tag = tag;
+            if (tag == GOTags.Obstacle || tag == GOTags.Spike) go.layer = ObstacleLayer;
             go.AddComponent<T>().isTrigger = trigger;
             return go;
         }

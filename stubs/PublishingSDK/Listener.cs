@@ -1,6 +1,6 @@
 // Stand-in for the publishing SDK's Listener (the SDK's own is not here): registers a native
 // callback for each IPublishingListener event and hands each event to the listener through
-// Dispatcher, on the main thread.
+// Dispatcher, on the main thread; what the plug-in shows is printed into the game's log.
 using System;
 using System.Runtime.InteropServices;
 using AOT;
@@ -15,7 +15,7 @@ namespace PublishingSDK
 		static CB_void sdkReady = SDKReady, bannerWillExpand = BannerWillExpand, bannerWasMinimized = BannerWasMinimized;
 		static CB_string_int adWillDisplay = AdWillDisplay, adWasClosed = AdWasClosed, receivedAdAvailableStatus = ReceivedAdAvailableStatus;
 		static CB_string_int_int adWillNotDisplay = AdWillNotDisplay;
-		static CB_string adReward = AdReward;
+		static CB_string adReward = AdReward, print = UnityEngine.Engine.Print;
 		static CB_int moreFreeGamesStatusChanged = MoreFreeGamesStatusChanged;
 		static CB_error onError = OnError;
 
@@ -36,6 +36,7 @@ namespace PublishingSDK
 			PublishingSDK_Unity_Set_Callback_ReceivedAdAvailableStatus (receivedAdAvailableStatus);
 			PublishingSDK_Unity_Set_Callback_MoreFreeGamesStatusChanged (moreFreeGamesStatusChanged);
 			PublishingSDK_Unity_Set_Callback_OnError (onError);
+			PublishingSDK_Unity_Set_Callback_Print (print);
 		}
 
 		[MonoPInvokeCallback (typeof (CB_error))]
@@ -127,6 +128,9 @@ namespace PublishingSDK
 
 		[DllImport (Utils.dllname)]
 		static extern void PublishingSDK_Unity_Set_Callback_OnError (CB_error callback);
+
+		[DllImport (Utils.dllname)]
+		static extern void PublishingSDK_Unity_Set_Callback_Print (CB_string callback);
 
 		delegate void CB_void ();
 

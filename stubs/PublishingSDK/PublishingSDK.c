@@ -1,6 +1,7 @@
 /* Stand-in for the publishing SDK's native plug-in (libPublishingSDK): no network, no real ad.
    Init reports the SDK ready, every location has an ad, and each ad plays at once through the
-   callbacks the managed side registered, inside the orientation lock and restore. */
+   callbacks the managed side registered, inside the orientation lock and restore. What is shown
+   is told through the print callback, into the game's log. */
 #include <stdio.h>
 
 typedef void (*cb_void)(void);
@@ -18,9 +19,10 @@ static cb_int lockOrientation, moreFreeGamesStatusChanged;
 static cb_void restoreOrientation, sdkReady, bannerWillExpand, bannerWasMinimized;
 static cb_str_int adWillDisplay, adWasClosed, receivedAdAvailableStatus;
 static cb_str_int_int adWillNotDisplay;
-static cb_str adReward;
+static cb_str adReward, print;
 static cb_int_str onError;
 static int ready;
+static char banner[128];
 
 #define SETTER(name, type, field) void name(type callback) { field = callback; }
 SETTER(GLAds_Unity_Set_Callback_LockOrientation, cb_int, lockOrientation)
@@ -35,6 +37,14 @@ SETTER(PublishingSDK_Unity_Set_Callback_BannerWasMinimized, cb_void, bannerWasMi
 SETTER(PublishingSDK_Unity_Set_Callback_ReceivedAdAvailableStatus, cb_str_int, receivedAdAvailableStatus)
 SETTER(PublishingSDK_Unity_Set_Callback_MoreFreeGamesStatusChanged, cb_int, moreFreeGamesStatusChanged)
 SETTER(PublishingSDK_Unity_Set_Callback_OnError, cb_int_str, onError)
+SETTER(PublishingSDK_Unity_Set_Callback_Print, cb_str, print)
+
+static void Say(const char *kind, const char *location, const char *state)
+{
+	char line[256];
+	snprintf(line, sizeof line, "[ad] %s %s%s", kind, location, state);
+	print(line);
+}
 
 static int IsReady(void)
 {
@@ -46,8 +56,7 @@ static int IsReady(void)
 
 static void Play(const char *kind, const char *location, int adType)
 {
-	printf("[ad] %s %s\n", kind, location);
-	fflush(stdout);
+	Say(kind, location, "");
 	lockOrientation(PORTRAIT);
 	adWillDisplay(location, adType);
 	if (adType == INCENTIVIZED) {
@@ -60,6 +69,7 @@ static void Play(const char *kind, const char *location, int adType)
 int PublishingSDK_Unity_Init(const char *gameKey, const char *gameVersion, int gameLanguage, int enableTestMode)
 {
 	ready = 1;
+	banner[0] = 0;
 	sdkReady();
 	return 1;
 }
@@ -67,8 +77,8 @@ int PublishingSDK_Unity_Init(const char *gameKey, const char *gameVersion, int g
 void PublishingSDK_Unity_ShowBanner(const char *location, int xOffset, int yOffset, int align)
 {
 	if (IsReady()) {
-		printf("[ad] banner %s\n", location);
-		fflush(stdout);
+		snprintf(banner, sizeof banner, "%s", location);
+		Say("banner", banner, "");
 	}
 }
 
@@ -93,8 +103,15 @@ void PublishingSDK_Unity_CheckIncentivizedAdAvailable(const char *location)
 	}
 }
 
-/* Nothing is on screen or running in the background here. */
-void PublishingSDK_Unity_HideBanner(void) {}
+void PublishingSDK_Unity_HideBanner(void)
+{
+	if (banner[0]) {
+		Say("banner", banner, " hidden");
+		banner[0] = 0;
+	}
+}
+
+/* Nothing else is on screen or running in the background here. */
 void PublishingSDK_Unity_Pause(void) {}
 void PublishingSDK_Unity_Resume(void) {}
 void PublishingSDK_Unity_SetGameLanguage(int gameLanguage) {}
