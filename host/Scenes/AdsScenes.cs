@@ -8,7 +8,7 @@ namespace Host
     /// <summary>
     /// The ads part of the Level scene: the revive, chest, video offer, reward and memory error
     /// popups, the chest icon, the chest and gem explosion prefabs and the question chest a board
-    /// gets in place of its gems.
+    /// gets in place of its gems; and the collision matrix's rule for the revived ball.
     /// </summary>
     public static partial class Scenes
     {

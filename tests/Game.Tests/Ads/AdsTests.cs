@@ -37,7 +37,7 @@ namespace Game.Tests.Ads
         private static int Gems { get { return PurchaseController.Instance.GetCurrencyBalance(CurrencyType.Gem); } }
 
         [Fact]
-        public void TheSdkGetsReadyWithEveryRewardedVideoAndTheBannerShowsOnTheTitleScreenOnly()
+        public void TheSdkGetsReadyWithEveryRewardedVideoAndTheTitleScreenBannerHidesAtTheGameEnd()
         {
             Start();
             Assert.True(AdsManager.Instance.IsSdkReady);
