@@ -8,12 +8,16 @@ namespace Host
     /// <summary>
     /// The ads part of the Level scene: the revive, chest, video offer, reward and memory error
     /// popups, the chest icon, the chest and gem explosion prefabs and the question chest a board
-    /// gets in place of its gems.
+    /// gets in place of its gems; and the collision matrix's rule for the revived ball.
     /// </summary>
     public static partial class Scenes
     {
+        /// <summary>The layer of the obstacles and spikes; a revived ball (layer 20) passes through it while it blinks.</summary>
+        public const int ObstacleLayer = 10;
+
         static partial void BuildAdsUi(Transform ui)
         {
+            Physics2D.IgnoreLayerCollision(20, ObstacleLayer);
             BuildRevivePopup(ui);
             BuildChestPopup(ui);
             BuildVideoPopup(ui);
