@@ -164,7 +164,7 @@ public class HeroUnlockPopup : Popup
     private void InitControllers()
     {
         _purchaseController = PurchaseController.Instance;
-        _buttonsController = GetComponentInChildren<HeroUnlockButtonsController>();
+        _buttonsController = GetComponentInChildren<HeroUnlockButtonsController>(true);
     }
 
     private void SubscripeToEvents()

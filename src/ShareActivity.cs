@@ -9,14 +9,15 @@ public class ShareActivity : MonoBehaviour
 
     public void Share(int score)
     {
+        var text = string.Format(ShareTextFormat, score, Application.identifier);
+        Debug.Log("Share: " + text);
         using (var intentClass = new AndroidJavaClass("android.content.Intent"))
         using (var intent = new AndroidJavaObject("android.content.Intent"))
         using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             intent.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
             intent.Call<AndroidJavaObject>("setType", "text/plain");
-            intent.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"),
-                string.Format(ShareTextFormat, score, Application.identifier));
+            intent.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), text);
             var chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intent, "Share");
             unityPlayer.GetStatic<AndroidJavaObject>("currentActivity").Call("startActivity", chooser);
         }

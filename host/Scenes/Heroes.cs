@@ -45,9 +45,12 @@ namespace Host
             skinsPool.AddPrefab("HeroViewItem", HeroViewItemPrefab);
         }
 
+        /// <summary>A hero's model: its placeholder material bears the hero's name.</summary>
         private static GameObject HeroMesh(string name)
         {
-            return Obj(name, null, typeof(MeshRenderer));
+            var mesh = Obj(name, null, typeof(MeshRenderer));
+            mesh.GetComponent<MeshRenderer>().material.name = name;
+            return mesh;
         }
 
         private static void BuildHeroUnlockPopup(Transform ui)
@@ -109,7 +112,7 @@ namespace Host
             Obj("UnlockAnimation", t, typeof(ParticleSystem)).SetActive(false);
         }
 
-        /// <summary>A carousel item: the hero mesh goes into MeshContainer, under its glass and glow.</summary>
+        /// <summary>A carousel item: the hero mesh goes into MeshContainer, under its glass and glow (one colour per hero).</summary>
         private static GameObject HeroViewItemPrefab()
         {
             var item = Obj("HeroViewItem", null, typeof(ScrollSnapItem));
@@ -117,7 +120,11 @@ namespace Host
             Obj("Glow", container.transform, typeof(SpriteRenderer));
             Obj("ItemPrizeSkins", container.transform);
             Obj("ItemPrizeSkinsArmored", container.transform);
-            container.AddComponent<BallGlow>().glowColors.Add(new GlowColor { skinId = default(SkinId), color = Color.white });
+            var glow = container.AddComponent<BallGlow>();
+            foreach (SkinId id in Enum.GetValues(typeof(SkinId)))
+            {
+                glow.glowColors.Add(new GlowColor { skinId = id, color = new Color(1f, (int)id / 8f, 1f - (int)id / 8f) });
+            }
             item.AddComponent<HeroViewItem>();
             return item;
         }

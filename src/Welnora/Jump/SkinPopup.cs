@@ -61,7 +61,7 @@ namespace Welnora.Jump {
         private int _touchCounter;
         public bool focusToLastHero;
         private string _urlToOpen;
-        private bool _isBtnCenterAllowed;
+        private bool _isBtnCenterAllowed = true;
         private Tween _tapTween;
 
         public override void Awake() {
