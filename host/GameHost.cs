@@ -147,6 +147,8 @@ namespace Host
             var description = new StringBuilder();
             if (text != null) description.Append(" \"" + text.text + "\"");
             if (image != null && image.sprite != null) description.Append(" <" + image.sprite.name + ">");
+            var mesh = go.GetComponent<MeshRenderer>();
+            if (mesh != null && mesh.material.name != null) description.Append(" {" + mesh.material.name + "}");
             if (toggle != null) description.Append(toggle.isOn ? " [on]" : " [off]");
             if (button != null && !button.IsInteractable()) description.Append(" [disabled]");
             return description.ToString();
