@@ -20,7 +20,7 @@ public class GameManager : MonoBehaviour
     public static bool isDevMode;
     public static bool isRealoadSaltrLevel;
     public static bool isCheatsMode;
-    public static bool isCheatsPopupEnable;
+    public static bool isCheatsPopupEnable = Debug.isDebugBuild;
 
     /// <summary>
     /// The objects the later scenes find by name (audio, ads, skins, pools, ...), kept with this
@@ -96,8 +96,18 @@ public class GameManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The level data is loaded again first when the cheats popup asks for it.
+    /// </summary>
     public void RestartGame()
     {
+        BallSaltr.DataLoadedEvent += OnLevelDataLoaded;
+        BallSaltr.InitBallSaltr();
+    }
+
+    private void OnLevelDataLoaded()
+    {
+        BallSaltr.DataLoadedEvent -= OnLevelDataLoaded;
         SceneManager.LoadScene("Level");
     }
 

@@ -9,7 +9,8 @@ namespace Host
 {
     /// <summary>
     /// The menus part of the Level scene: the level end, settings, pause, rate, cheats and quit
-    /// popups, the pause countdown and the colour themes.
+    /// popups, the pause countdown and the colour themes (the titles of the level end take the
+    /// theme's colour).
     /// </summary>
     public static partial class Scenes
     {
@@ -72,9 +73,9 @@ namespace Host
             topPart.AddComponent<BallGlow>().glowColors.Add(new GlowColor { skinId = SkinId.Watermelon, color = Color.white });
             Add<SpriteRenderer>("Glow", topPart.transform);
             Label("AddedGemsCount", topPart.transform);
-            Label("ScoreText", topPart.transform, "SCORE");
+            Label("ScoreText", topPart.transform, "SCORE").gameObject.AddComponent<TextColorChanger>();
             Label("ScoreCount", topPart.transform);
-            Label("BestScoreText", topPart.transform, "BEST");
+            Label("BestScoreText", topPart.transform, "BEST").gameObject.AddComponent<TextColorChanger>();
             Label("BestScoreCount", topPart.transform);
             Label("NewHighScoreText", topPart.transform, "NEW HIGHSCORE");
             Label("NewHighScoreCount", topPart.transform);

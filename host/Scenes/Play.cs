@@ -15,21 +15,23 @@ namespace Host
     {
         static partial void BuildGameplay(Transform game)
         {
-            var camera = MainCamera("CameraObject", game);
+            // The moving camera sits beside the safety floor (CameraMover looks for it there) and
+            // carries the bottom obstacle, so a ball that drops off the screen blows.
+            var environment = Obj("Environment", game).transform;
+            var camera = MainCamera("Main Camera", environment);
             var cameraObject = camera.gameObject;
             cameraObject.AddComponent<CameraScript>();
             var colorChanger = Wire(cameraObject.AddComponent<CameraColorChanger>(), "type", ChangableObjects.Background);
             colorChanger.enabled = false;
             cameraObject.AddComponent<BGCameraChanger>();
             cameraObject.AddComponent<CameraMover>();
-            Add<Level>(Level.GOName, camera.transform);
+            Add<Level>(Level.GOName, Obj("CameraObject", game).transform);
 
-            var environment = Obj("Environment", game).transform;
             // The floor the ball lands on until the first glass; landing on it resets the hint.
             var floor = Obj("ColliderForNoDieAfterFirstFall", environment, typeof(BoxCollider2D));
             floor.tag = "Tutorial";
             floor.transform.localPosition = new Vector3(0, -4f, 0);
-            var bottom = Add<BottomObstacle>("BottomObstacle", environment);
+            var bottom = Add<BottomObstacle>("BottomObstacle", camera.transform);
             bottom.tag = GOTags.BottomObstacle;
             bottom.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
             bottom.transform.localPosition = new Vector3(0, 0.75f - CameraScript.TallOrthographicSize, 0);
@@ -54,6 +56,10 @@ namespace Host
                 digit.digits = new Sprite[10];
                 for (int i = 0; i < 10; i++) digit.digits[i] = new Sprite(i.ToString());
             }
+            // The logo takes the theme's spike colours: the title, then the digits.
+            var logoColors = logo.AddComponent<Logo>();
+            logoColors.logoImagesFirstPart = new List<Image> { bottomRow.Find("TitleSmall").GetComponent<Image>() };
+            logoColors.logoImagesSecondPart = new List<Image>(digits.GetComponentsInChildren<Image>());
             Button("FreeSpaceLevelStart", start.transform).gameObject.AddComponent<ButtonTap>();
 
             var score = Ui(UIManager.SoreUI, ui);

@@ -54,6 +54,8 @@ namespace Host
                 var spikeBox = Item<ResetablePoolable>("SpikeBox");
                 var body = Collider<PolygonCollider2D>(Obj("Body", Obj("View", spikeBox.transform).transform), GOTags.Spike, false);
                 body.AddComponent<Rigidbody2D>().isKinematic = true;
+                body.AddComponent<SpriteRenderer>();
+                body.AddComponent<SpriteRendererColorChanger>().SetType(ChangableObjects.SpikeBody);
                 return spikeBox.gameObject;
             });
             // Rotating obstacles: "Big" + the asset token; the glass ones hold a breakable glass part.

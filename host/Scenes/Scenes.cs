@@ -70,6 +70,14 @@ namespace Host
             Obj("Bugsnag", utils.transform);
             persistent.Add(utils);
             persistent.Add(GameObject.Find("AndroidBackButtonEventDispatcher"));
+            // Kept across scenes, so each new game steps to the next theme and the pooled board items
+            // stay subscribed to it.
+            var themes = Add<ThemeManager>("ThemeManager");
+            var themeList = new List<Theme>();
+            AddThemes(themeList);
+            if (themeList.Count == 0) themeList.Add(new Theme { name = "Default", color = Color.white, spikeBodyColor = Color.black, baclgroundColor = Color.white });
+            Wire(themes, "_themes", themeList);
+            persistent.Add(themes.gameObject);
 
             var pools = Obj("Pools");
             var defaultPool = Add<SpawnPool>("Default", pools.transform);
@@ -140,12 +148,6 @@ namespace Host
 
         private static void BuildLevel()
         {
-            var themes = Add<ThemeManager>("ThemeManager");
-            var themeList = new List<Theme>();
-            AddThemes(themeList);
-            if (themeList.Count == 0) themeList.Add(new Theme { name = "Default", color = Color.white, spikeBodyColor = Color.black, baclgroundColor = Color.white });
-            Wire(themes, "_themes", themeList);
-
             var game = Obj("Game");
             BuildGameplay(game.transform);
 

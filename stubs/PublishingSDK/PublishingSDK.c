@@ -1,6 +1,7 @@
 /* Stand-in for the publishing SDK's native plug-in (libPublishingSDK): no network, no real ad.
-   Init reports the SDK ready, every location has an ad, and each ad plays at once through the
-   callbacks the managed side registered, inside the orientation lock and restore. */
+   Init reports the SDK ready and more free games available, every location has an ad, and each
+   ad plays at once through the callbacks the managed side registered, inside the orientation
+   lock and restore. */
 #include <stdio.h>
 
 typedef void (*cb_void)(void);
@@ -10,9 +11,10 @@ typedef void (*cb_str_int)(const char *, int);
 typedef void (*cb_str_int_int)(const char *, int, int);
 typedef void (*cb_int_str)(int, const char *);
 
-/* Numbers of PublishingSDK.AdType, AdAvailableStatus, SDKErrorCode and the orientation helper. */
+/* Numbers of PublishingSDK.AdType, AdAvailableStatus, MoreFreeGamesStatus, SDKErrorCode and the
+   orientation helper. */
 enum { BANNER, INTERSTITIAL, INCENTIVIZED };
-enum { AVAILABLE = 2, SDK_NOT_READY = 1, PORTRAIT = 1 };
+enum { AVAILABLE = 2, MORE_GAMES_AVAILABLE = 1, SDK_NOT_READY = 1, PORTRAIT = 1 };
 
 static cb_int lockOrientation, moreFreeGamesStatusChanged;
 static cb_void restoreOrientation, sdkReady, bannerWillExpand, bannerWasMinimized;
@@ -61,6 +63,7 @@ int PublishingSDK_Unity_Init(const char *gameKey, const char *gameVersion, int g
 {
 	ready = 1;
 	sdkReady();
+	moreFreeGamesStatusChanged(MORE_GAMES_AVAILABLE);
 	return 1;
 }
 
@@ -93,13 +96,18 @@ void PublishingSDK_Unity_CheckIncentivizedAdAvailable(const char *location)
 	}
 }
 
+void PublishingSDK_Unity_ShowMoreFreeGames(void)
+{
+	printf("[ad] more free games\n");
+	fflush(stdout);
+}
+
 /* Nothing is on screen or running in the background here. */
 void PublishingSDK_Unity_HideBanner(void) {}
 void PublishingSDK_Unity_Pause(void) {}
 void PublishingSDK_Unity_Resume(void) {}
 void PublishingSDK_Unity_SetGameLanguage(int gameLanguage) {}
 void PublishingSDK_Unity_SendPurchaseEvent(const char *contentID, int purchaseAction, float pricePaid, const char *currency) {}
-void PublishingSDK_Unity_ShowMoreFreeGames(void) {}
 
 /* No ad is ever left open, so the back key is never taken. */
 int PublishingSDK_Unity_OnBackPressed(void)

@@ -1,6 +1,9 @@
 // Stand-in for the Unity engine (not available here): the Android bridge. The host stands in for
-// the device, so Java classes and objects are no-ops that answer default values.
+// the device: each Java call is printed, runtime permissions are denied until asked for (the
+// player allows them), and other calls answer default values.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -8,24 +11,45 @@ namespace UnityEngine
 
     public class AndroidJavaObject : IDisposable
     {
-        public AndroidJavaObject(string className, params object[] args) { }
+        private const int PermissionDenied = -1;
+
+        internal static HashSet<string> s_grantedPermissions = new HashSet<string>();
+
+        private readonly string _name;
+
+        public AndroidJavaObject(string className, params object[] args) { _name = className; }
 
         public void Call(string methodName, params object[] args)
         {
+            Device(methodName, args);
             foreach (var arg in args) (arg as AndroidJavaRunnable)?.Invoke();
         }
 
-        public T Call<T>(string methodName, params object[] args) { return Default<T>(); }
-        public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) { return Default<T>(); }
-        public T Get<T>(string fieldName) { return Default<T>(); }
-        public T GetStatic<T>(string fieldName) { return Default<T>(); }
-        public void Dispose() { }
+        public T Call<T>(string methodName, params object[] args) { Device(methodName, args); return Default<T>(methodName); }
+        public void CallStatic(string methodName, params object[] args) { Device(methodName, args); }
 
-        /// <summary>An object where an object is asked for, so that chained calls go on.</summary>
-        private static T Default<T>()
+        public T CallStatic<T>(string methodName, params object[] args)
         {
-            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject("java.lang.Object");
+            Device(methodName, args);
+            if (methodName == "checkSelfPermission" && !s_grantedPermissions.Contains((string)args[1])) return (T)(object)PermissionDenied;
+            return Default<T>(methodName);
+        }
+
+        public T Get<T>(string fieldName) { return Default<T>(fieldName); }
+        public T GetStatic<T>(string fieldName) { return Default<T>(fieldName); }
+        public void Dispose() { }
+        public override string ToString() { return _name; }
+
+        private void Device(string methodName, object[] args)
+        {
+            Engine.Print("[android] " + _name + "." + methodName + "(" + string.Join(", ", args.Select(a => a is string[] ? string.Join(" ", (string[])a) : a)) + ")");
+            if (methodName == "requestPermissions") s_grantedPermissions.UnionWith((string[])args[1]);
+        }
+
+        /// <summary>An object, named after what gave it, where an object is asked for, so that chained calls go on.</summary>
+        private static T Default<T>(string source)
+        {
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(source);
             if (typeof(T) == typeof(string)) return (T)(object)"";
             return default(T);
         }

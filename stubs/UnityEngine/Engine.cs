@@ -208,6 +208,7 @@ namespace UnityEngine
             PlayerPrefs.Reload();
             Physics2D.Reset();
             Screen.Reset();
+            AndroidJavaObject.s_grantedPermissions.Clear();
         }
 
         internal static IEnumerable<T> ActiveComponents<T>() where T : Component

@@ -151,6 +151,9 @@ namespace UnityEngine
 
     public static class Debug
     {
+        /// <summary>A development build: the environment variable GAME_DEVELOPMENT_BUILD is "1" at start.</summary>
+        public static bool isDebugBuild { get; } = Environment.GetEnvironmentVariable("GAME_DEVELOPMENT_BUILD") == "1";
+
         public static void Log(object message) { Engine.Print("[log] " + message); }
         public static void LogWarning(object message) { Engine.Print("[warning] " + message); }
         public static void LogError(object message) { Engine.Print("[error] " + message); }
