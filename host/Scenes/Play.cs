@@ -56,6 +56,10 @@ namespace Host
                 digit.digits = new Sprite[10];
                 for (int i = 0; i < 10; i++) digit.digits[i] = new Sprite(i.ToString());
             }
+            // The logo takes the theme's spike colours: the title, then the digits.
+            var logoColors = logo.AddComponent<Logo>();
+            logoColors.logoImagesFirstPart = new List<Image> { bottomRow.Find("TitleSmall").GetComponent<Image>() };
+            logoColors.logoImagesSecondPart = new List<Image>(digits.GetComponentsInChildren<Image>());
             Button("FreeSpaceLevelStart", start.transform).gameObject.AddComponent<ButtonTap>();
 
             var score = Ui(UIManager.SoreUI, ui);
