@@ -10,7 +10,6 @@ public class ShareActivity : MonoBehaviour
     public void Share(int score)
     {
         var text = string.Format(ShareTextFormat, score, Application.identifier);
-        Debug.Log("Share: " + text);
         using (var intentClass = new AndroidJavaClass("android.content.Intent"))
         using (var intent = new AndroidJavaObject("android.content.Intent"))
         using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))

@@ -116,7 +116,7 @@ namespace Game.Tests.Heroes
             Assert.True(Printed("[sound] GlassCage") && Printed("[sound] Face4"));
 
             Run("click Game/UI/BurgerEat(Clone)/BtnShare");
-            Assert.True(Printed("[log] Share: I collected"));
+            Assert.True(Printed("I collected"));
             Run("click Game/UI/BurgerEat(Clone)/BtnPlayOn", "wait 1");
             Assert.Null(Find("Game/UI/BurgerEat(Clone)"));
             Assert.NotNull(Find("Game/UI/PopupLevelStart"));
