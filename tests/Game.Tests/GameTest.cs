@@ -55,6 +55,8 @@ namespace Game.Tests
 
         protected static GameObject Find(string path) { return GameHost.Find(path); }
 
+        protected static string Text(string path) { return Find(path).GetComponent<UnityEngine.UI.Text>().text; }
+
         protected static bool Printed(string text) { return Engine.Printed.Any(line => line.Contains(text)); }
 
         /// <summary>Static fields go back to their initial values, as in a new process. The engine's

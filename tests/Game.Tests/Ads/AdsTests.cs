@@ -32,7 +32,6 @@ namespace Game.Tests.Ads
             Run("touch BottomObstacle", "wait 3");
         }
 
-        private static string Text(string path) { return Find(path).GetComponent<Text>().text; }
 
         private static int Gems { get { return PurchaseController.Instance.GetCurrencyBalance(CurrencyType.Gem); } }
 

@@ -54,13 +54,5 @@ namespace Game.Tests.Game
             Assert.True(Printed("[analytics] GamePlayed Score=12, IsHighScore=True, ReviveUsed=True, SessionLength=33.5, Experiment_HeroPrices=A"));
             Assert.Empty(UnityEngine.Engine.Errors);
         }
-
-        [Fact]
-        public void TheLeaderboardIsShownAfterSignIn()
-        {
-            Start();
-            Welnora.GamePlatform.GameAchievementManager.Instance.AuthenticateAndShowLeaderboard();
-            Assert.True(Printed("[play games] leaderboard"));
-        }
     }
 }

@@ -12,7 +12,6 @@ namespace Game.Tests.Heroes
         private const string Unlock = "Game/UI/PopupHeroUnlock/";
         private const string Skins = "Game/UI/PopupSkins/";
 
-        private static string Text(string path) { return Find(path).GetComponent<Text>().text; }
 
         private static string Mesh(string path) { return Find(path).GetComponent<MeshRenderer>().material.name; }
 

@@ -17,7 +17,6 @@ namespace Game.Tests.Menus
             Run("press PopupLevelStart/FreeSpaceLevelStart", "tap", "wait 0.5", "touch BottomObstacle", "wait 2");
         }
 
-        private static string Text(string path) { return Find(path).GetComponent<Text>().text; }
 
         [Fact]
         public void SettingsMuteForGoodOpenTheStudioPageAndTheRatePopupAndGoBack()

@@ -14,7 +14,6 @@ namespace Game.Tests.Play
     {
         private const string Press = "press Game/UI/PopupLevelStart/FreeSpaceLevelStart";
         private static Welnora.Jump.Ball Ball { get { return Find("Ball/BallArchetype").GetComponent<Welnora.Jump.Ball>(); } }
-        private static string Text(string path) { return Find(path).GetComponent<Text>().text; }
         private static Transform Boards { get { return Find("Game/BoardsContainer").transform; } }
 
         /// <summary>Flaps up; six taps bring the second board's glass pipe near the camera.</summary>
