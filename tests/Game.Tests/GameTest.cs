@@ -38,14 +38,12 @@ namespace Game.Tests
             if (boot) GameHost.Boot();
         }
 
-        /// <summary>A start of the program by a player who has accepted the licence and seen the
-        /// intro: it goes straight to the Level scene's title screen.</summary>
+        /// <summary>A first start of the program played through the licence and the intro, up to
+        /// the Level scene's title screen.</summary>
         protected void StartAtTitleScreen()
         {
-            PlayerPrefsUtils.SetLicenseShowed();
-            PlayerPrefsUtils.SetIsIntroDisplayed(true);
             GameHost.Boot();
-            Run("wait 1");
+            Run("wait 1", "click Canvas/LicensePopup/BtnAccept", "click Canvas/BtnSkip", "wait 1.6");
         }
 
         protected void Run(params string[] commands)

@@ -33,9 +33,8 @@ namespace Game.Tests.Menus
             Assert.NotNull(Find("PopupLevelEnd"));
             Assert.Empty(Engine.Errors);
 
-            Restart(boot: false);
-            StartAtTitleScreen();
-            Run("press PopupLevelStart/FreeSpaceLevelStart", "tap");
+            Restart();
+            Run("wait 1", "press PopupLevelStart/FreeSpaceLevelStart", "tap");
             Assert.False(Printed("[sound]"));
         }
 
