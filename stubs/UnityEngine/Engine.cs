@@ -137,7 +137,6 @@ namespace UnityEngine
             }
             s_destroyQueue.RemoveAll(e => !e.Key);
             ActiveScene = name;
-            Time.OnSceneLoaded();
             Print("[scene] " + name);
             Build(() => { builder(); return 0; });
         }
@@ -582,30 +581,18 @@ namespace UnityEngine
             internal MonoBehaviour Owner;
             internal string Method;
             internal float At;
-            internal float Repeat;
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            s_invokes.Add(new InvokeTimer { Owner = owner, Method = method, At = Time.time + time, Repeat = repeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            s_invokes.RemoveAll(i => i.Owner == owner && (method == null || i.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_invokes.Any(i => i.Owner == owner && i.Method == method);
+            s_invokes.Add(new InvokeTimer { Owner = owner, Method = method, At = Time.time + time });
         }
 
         private static void RunInvokes()
         {
             foreach (var timer in s_invokes.Where(i => i.At <= Time.time + 1e-6f).ToList())
             {
-                if (timer.Repeat > 0) timer.At += timer.Repeat;
-                else s_invokes.Remove(timer);
+                s_invokes.Remove(timer);
                 if (timer.Owner && timer.Owner.gameObject.activeInHierarchy) Call(timer.Owner, timer.Method);
             }
         }

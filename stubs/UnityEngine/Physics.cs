@@ -40,8 +40,6 @@ namespace UnityEngine
             transform.eulerAngles = new Vector3(euler.x, euler.y, angle);
         }
 
-        public void AddForce(Vector2 force) { velocity += force / mass * Time.fixedDeltaTime; }
-
         internal void Simulate(float dt)
         {
             if (isKinematic || !simulated) return;

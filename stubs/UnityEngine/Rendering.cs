@@ -7,15 +7,9 @@ using System.Linq;
 namespace UnityEngine
 {
     public sealed class SerializeField : Attribute { }
-    public sealed class HideInInspector : Attribute { }
-    public sealed class ExecuteInEditMode : Attribute { }
-    public sealed class DisallowMultipleComponent : Attribute { }
 
-    public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
     public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    public sealed class TextAreaAttribute : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
@@ -25,7 +19,6 @@ namespace UnityEngine
         public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 
-    public class Shader : Object { }
 
     public class Texture : Object
     {
@@ -50,12 +43,8 @@ namespace UnityEngine
     public class Material : Object
     {
         public Material() { color = Color.white; }
-        public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
 
         public Color color { get; set; }
-        public Texture mainTexture { get; set; }
-        public Shader shader { get; set; }
-        public int renderQueue { get; set; }
     }
 
     public class Mesh : Object { }
@@ -63,7 +52,6 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh mesh { get; set; }
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
     }
 
     public class Bounds
@@ -102,19 +90,15 @@ namespace UnityEngine
             set { _materials = value.ToArray(); }
         }
 
-        public Material[] sharedMaterials { get { return _materials; } set { materials = value; } }
         public Material material { get { return _materials[0]; } set { _materials[0] = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
         public Vector2 size { get; set; } = Vector2.one;
     }
 
@@ -154,7 +138,6 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool mute { get; set; }
         public bool loop { get; set; }
         public bool playOnAwake { get; set; }
@@ -187,9 +170,7 @@ namespace UnityEngine
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public bool orthographic = true;
         public float orthographicSize = 6.4f;
-        public float fieldOfView = 60f;
         public Color backgroundColor = Color.black;
-        public int cullingMask = -1;
 
         /// <summary>The first active camera tagged MainCamera.</summary>
         public static Camera main
@@ -200,31 +181,6 @@ namespace UnityEngine
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
         public float aspect { get { return (float)pixelWidth / pixelHeight; } }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            float unitsPerPixel = 2f * orthographicSize / pixelHeight;
-            var local = new Vector3((position.x - pixelWidth / 2f) * unitsPerPixel, (position.y - pixelHeight / 2f) * unitsPerPixel, position.z);
-            return transform.TransformPoint(local);
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            float pixelsPerUnit = pixelHeight / (2f * orthographicSize);
-            var local = transform.InverseTransformPoint(position);
-            return new Vector3(local.x * pixelsPerUnit + pixelWidth / 2f, local.y * pixelsPerUnit + pixelHeight / 2f, local.z);
-        }
-    }
-
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
-    public class Canvas : Behaviour
-    {
-        public RenderMode renderMode { get; set; }
-        public Camera worldCamera { get; set; }
-        public int sortingOrder { get; set; }
-        public bool overrideSorting { get; set; }
-        public float planeDistance { get; set; } = 100f;
     }
 
     /// <summary>Groups the UI below it: alpha, interactable and raycast blocking.</summary>
@@ -236,9 +192,4 @@ namespace UnityEngine
         public bool ignoreParentGroups { get; set; }
     }
 
-    public class Light : Behaviour
-    {
-        public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
-    }
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
     public static class Time
     {
         private static float s_timeScale = 1f;
-        private static float s_sceneLoadTime;
         internal static bool InFixedStep;
         private static float s_deltaTime;
 
@@ -19,11 +18,9 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time - s_sceneLoadTime; } }
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float deltaTime { get { return InFixedStep ? fixedDeltaTime : s_deltaTime; } }
-        public static float smoothDeltaTime { get { return s_deltaTime; } }
 
         public static float timeScale
         {
@@ -40,11 +37,9 @@ namespace UnityEngine
             time += s_deltaTime;
         }
 
-        internal static void OnSceneLoaded() { s_sceneLoadTime = time; }
-
         internal static void Reset()
         {
-            time = unscaledTime = unscaledDeltaTime = s_deltaTime = s_sceneLoadTime = 0;
+            time = unscaledTime = unscaledDeltaTime = s_deltaTime = 0;
             frameCount = 0;
             s_timeScale = 1f;
             fixedDeltaTime = 0.02f;
@@ -61,9 +56,7 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_mouseDown; }
         public static bool GetMouseButton(int button) { return button == 0 && s_mouseDown; }
-        public static bool GetMouseButtonUp(int button) { return false; }
         public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape ? s_escape : key == KeyCode.Mouse0 && s_mouseDown; }
-        public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
 
         /// <summary>The host's tap: the mouse button is down during the next frame.</summary>
         public static void QueueTap() { s_mouseDownQueued = true; }
@@ -102,22 +95,16 @@ namespace UnityEngine
         }
     }
 
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
 
     /// <summary>The host stands in for a mid-range phone.</summary>
     public static class SystemInfo
     {
         public static string deviceModel { get; set; } = "Host Phone";
         public static string deviceUniqueIdentifier { get { return "host-device"; } }
-        public static string operatingSystem { get { return "Android OS 10 / API-29"; } }
         public static int systemMemorySize { get; set; } = 3072;
-        public static int processorCount { get { return Environment.ProcessorCount; } }
-        public static int graphicsMemorySize { get; set; } = 1024;
-        public static DeviceType deviceType { get { return DeviceType.Handheld; } }
     }
 
     public enum SystemLanguage { Arabic = 1, Indonesian = 20, Thai = 36, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Korean = 23, Portuguese = 28, Russian = 30, Spanish = 34, Turkish = 37, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
-    public enum RuntimePlatform { Android = 11, IPhonePlayer = 8, LinuxPlayer = 13 }
 
     public static class Application
     {
@@ -133,9 +120,6 @@ namespace UnityEngine
         public static string version { get { return "1.0.0"; } }
         public static string identifier { get { return "com.example.ballgame"; } }
         public static int targetFrameRate { get; set; } = 60;
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
         /// <summary>There is no browser here: the address is printed.</summary>
@@ -155,7 +139,6 @@ namespace UnityEngine
         public static bool isDebugBuild { get; } = Environment.GetEnvironmentVariable("GAME_DEVELOPMENT_BUILD") == "1";
 
         public static void Log(object message) { Engine.Print("[log] " + message); }
-        public static void LogWarning(object message) { Engine.Print("[warning] " + message); }
         public static void LogError(object message) { Engine.Print("[error] " + message); }
 
         public static void LogException(Exception exception)
@@ -164,7 +147,6 @@ namespace UnityEngine
             Engine.Print("[exception] " + exception);
         }
 
-        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
     }
 
     /// <summary>Kept in a file in persistentDataPath, written at every change, so it survives a restart.</summary>
@@ -248,19 +230,10 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public bool isLoaded { get { return name != null; } }
-    }
-
-    public enum LoadSceneMode { Single, Additive }
 
     public static class SceneManager
     {
         /// <summary>As in Unity, the load happens at the end of the frame.</summary>
         public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestScene(sceneName); }
-        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
     }
 }

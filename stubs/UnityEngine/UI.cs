@@ -95,7 +95,6 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
@@ -103,19 +102,11 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
 
         public Sprite sprite { get; set; }
-        public Type type { get; set; }
         public float fillAmount { get; set; } = 1f;
-        public bool preserveAspect { get; set; }
         public Material material { get; set; }
         public void SetNativeSize() { }
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture { get; set; }
     }
 
     public class Text : MaskableGraphic
@@ -128,7 +119,6 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public Graphic targetGraphic;
-        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 
         /// <summary>interactable, and every canvas group above allows interaction, as in Unity.</summary>
         public bool IsInteractable()
@@ -189,8 +179,6 @@ namespace UnityEngine.UI
     public class LayoutElement : Behaviour
     {
         public float preferredHeight { get; set; } = -1;
-        public float preferredWidth { get; set; } = -1;
-        public bool ignoreLayout { get; set; }
     }
 
     public class Shadow : Behaviour
@@ -198,7 +186,6 @@ namespace UnityEngine.UI
         public Color effectColor { get; set; } = new Color(0, 0, 0, 0.5f);
     }
 
-    public class Outline : Shadow { }
 }
 
 namespace UnityEngine.Analytics
