@@ -40,7 +40,7 @@ namespace Welnora.Core
 			var gameObject = new GameObject("[ResourceManager]");
             Object.DontDestroyOnLoad(gameObject);
             // The hidden object survives scene loads and runs this manager's coroutines.
-            _monoBehaviour = gameObject.AddComponent<MonoBehaviour>();
+            _monoBehaviour = gameObject.AddComponent<MonoScript>();
         }
 
         /// <summary>
