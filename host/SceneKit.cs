@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Welnora.Core.UI;
+using Welnora.Jump;
 
 namespace Host
 {
@@ -41,11 +42,14 @@ namespace Host
             return label;
         }
 
+        /// <summary>A button as the scenes hold one: with the press sound and the press scale.</summary>
         public static Button Button(string name, Transform parent)
         {
             var go = Ui(name, parent, typeof(Image));
             var button = go.AddComponent<Button>();
             button.targetGraphic = go.GetComponent<Image>();
+            go.AddComponent<ButtonАcoustic>();
+            go.AddComponent<ButtonАnimate>();
             return button;
         }
 

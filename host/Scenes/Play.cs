@@ -50,6 +50,7 @@ namespace Host
             var bottomRow = Ui("BottomRow", logo.transform).transform;
             Ui("TitleSmall", bottomRow, typeof(Image));
             var digits = Ui("Digits", bottomRow).transform;
+            logo.AddComponent<LogoPositionChanger>().digitsContainer = (RectTransform)digits;
             foreach (var name in new[] { "Digit1", "Digit2" })
             {
                 var digit = Ui(name, digits, typeof(Image)).AddComponent<UIImageToNumber>();

@@ -4,6 +4,8 @@ using Managers;
 using PathologicalGames;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Welnora.Core.Utils;
 using Welnora.Jump;
 using static Host.SceneKit;
 
@@ -88,7 +90,7 @@ namespace Host
             AddHeroPoolPrefabs(skinsPool);
             persistent.Add(pools);
 
-            var canvas = Ui("Canvas", null);
+            var canvas = Ui("Canvas", null, typeof(CanvasScaler), typeof(CanvasScaleSetter));
             var quitPopup = Popup<QuitPopup>("PopupQuitGame", canvas.transform);
             Button("BtnQuit", quitPopup.transform).onClick.AddListener(quitPopup.QuitGame);
             var license = Ui("LicensePopup", canvas.transform, typeof(CanvasGroup));
@@ -122,7 +124,7 @@ namespace Host
                 new RuntimeAnimatorController("IntroCamera").Clip(RuntimeAnimatorController.EntryClip, 0f, 0f, "StartCmeraMove");
 
             Add<EventSystem>("EventSystem");
-            var canvas = Ui("Canvas", null);
+            var canvas = Ui("Canvas", null, typeof(CanvasScaler), typeof(CanvasScaleSetter));
             var skip = Button("BtnSkip", canvas.transform);
             var buttonsAnimator = canvas.AddComponent<Animator>();
             buttonsAnimator.runtimeAnimatorController = new RuntimeAnimatorController("IntroButtons").Clip("BtnSkipShow", 0.3f).Clip("BtnSkipHide", 0.3f);
@@ -151,13 +153,13 @@ namespace Host
             var game = Obj("Game");
             BuildGameplay(game.transform);
 
-            var ui = Ui("UI", game.transform);
+            var ui = Ui("UI", game.transform, typeof(CanvasScaler), typeof(CanvasScaleSetter));
             BuildPlayUi(ui.transform);
             BuildAdsUi(ui.transform);
             BuildHeroesUi(ui.transform);
             BuildMenusUi(ui.transform);
             Add<EventSystem>("EventSystem", ui.transform);
-            Label("FPSMeter", ui.transform);
+            Label("FPSMeter", ui.transform).gameObject.AddComponent<StatsDisplay>();
             ui.AddComponent<UIManager>();
         }
     }

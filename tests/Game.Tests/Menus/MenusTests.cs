@@ -90,7 +90,8 @@ namespace Game.Tests.Menus
             Run("click TopButtons/BtnSettings", "wait 1", "click PopupSettings/Header", "wait 1");
             Run("click " + Cheats + "BtnAd", "click " + Cheats + "BtnFps", "click " + Cheats + "BtnRealoadSatr", "click " + Cheats + "BtnCheatsMode");
             Assert.False(AdsManager.Instance.isEnabled);
-            Assert.NotNull(Find("UI/FPSMeter"));
+            Run("wait 1.1");
+            Assert.True(int.Parse(Text("UI/FPSMeter")) > 0);
             Assert.NotNull(Find("UI/TxtLevelName"));
             Assert.Equal("Cheats on", Text(Cheats + "BtnCheatsMode/Text"));
             Run("click " + Cheats + "BtnClose", "wait 1", "click PopupSettings/Buttons/BtnBack", "wait 1", "click BottomButtons/BtnRestart", "wait 1");
