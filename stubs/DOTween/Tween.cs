@@ -2,7 +2,7 @@
 // stepped by a hidden object's Update in the engine's frame loop. A tween plays on its own from
 // the frame after it is made, counts its delay, loops, ease and duration in scaled time (unscaled
 // when asked), fires OnComplete once at its end and is then killed; one whose target object was
-// destroyed is killed quietly.
+// destroyed is killed quietly; one that throws is killed at its first failure.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -245,6 +245,8 @@ namespace DG.Tweening
                 }
                 catch (Exception e)
                 {
+                    // As DOTween's safe mode does: a tween that fails is killed, its error shown once.
+                    t.Kill();
                     Debug.LogException(e);
                 }
             }
