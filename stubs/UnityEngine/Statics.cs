@@ -96,12 +96,13 @@ namespace UnityEngine
     }
 
 
-    /// <summary>The host stands in for a mid-range phone.</summary>
+    /// <summary>The host stands in for a mid-range phone; the environment variable
+    /// GAME_DEVICE_MEMORY_MB, read at start, sets its memory in MB (3072 when unset).</summary>
     public static class SystemInfo
     {
         public static string deviceModel { get; set; } = "Host Phone";
         public static string deviceUniqueIdentifier { get { return "host-device"; } }
-        public static int systemMemorySize { get; set; } = 3072;
+        public static int systemMemorySize { get; set; } = int.TryParse(Environment.GetEnvironmentVariable("GAME_DEVICE_MEMORY_MB"), out var memory) ? memory : 3072;
     }
 
     public enum SystemLanguage { Arabic = 1, Indonesian = 20, Thai = 36, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Korean = 23, Portuguese = 28, Russian = 30, Spanish = 34, Turkish = 37, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
