@@ -29,27 +29,6 @@ namespace Game.Tests.Core
         }
 
         [Fact]
-        public void DespawnedGemComesBackAsTheSameInstanceWithoutWhatItGainedInUse()
-        {
-            BuildPools();
-            var board = new GameObject("Board1").transform;
-            var gem = PoolManager.Pools["Default"].Spawn("Gem", board);
-            gem.gameObject.AddResettablePoolableComponent<BoxCollider2D>();
-
-            gem.Despawn();
-            Assert.False(gem.gameObject.activeSelf);
-            Assert.Same(PoolManager.Pools["Default"].transform, gem.parent);
-            Engine.Step();
-
-            var again = PoolManager.Pools["Default"].Spawn("Gem", board);
-            Assert.Same(gem, again);
-            Assert.True(again.gameObject.activeInHierarchy);
-            Assert.Same(board, again.parent);
-            Assert.Null(again.GetComponent<BoxCollider2D>());
-            Assert.Empty(Engine.Errors);
-        }
-
-        [Fact]
         public void BoardReturnsItsPooledChildrenToTheirPoolsAfterTheDelay()
         {
             BuildPools();

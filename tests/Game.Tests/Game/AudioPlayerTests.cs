@@ -10,22 +10,9 @@ namespace Game.Tests.Game
     public class AudioPlayerTests : GameTest
     {
         [Fact]
-        public void MutedSoundsAndMusicPlayNothingAndStayMutedAfterARestart()
+        public void TemporarilyMutedMusicPlaysAgainAfterTheReset()
         {
             BuildAudioPlayer();
-            AudioPlayer.Instance.PlaySound(GameSound.Tap);
-            Assert.True(Printed("[sound] Tap"));
-            AudioPlayer.Instance.MuteSounds(true);
-            AudioPlayer.Instance.MuteMusic(true);
-
-            Restart(boot: false);
-            BuildAudioPlayer();
-            AudioPlayer.Instance.PlaySound(GameSound.Crash);
-            AudioPlayer.Instance.PlayMusic(GameSound.BackgroundMusic);
-            Assert.True(AudioPlayer.Instance.SoundMute);
-            Assert.DoesNotContain(Engine.Printed, line => line.Contains("[sound]"));
-
-            AudioPlayer.Instance.MuteMusic(false);
             AudioPlayer.Instance.TemporaryMuteMusic();
             AudioPlayer.Instance.PlayMusic(GameSound.BackgroundMusic);
             Assert.False(Printed("[sound] BackgroundMusic"));

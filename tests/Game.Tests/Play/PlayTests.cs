@@ -127,7 +127,8 @@ namespace Game.Tests.Play
 
             Assert.Equal("3", Text("Game/UI/PopupLevelEnd/TopPart/NewHighScoreCount"));
             Assert.Equal("3/15", Text("Game/UI/PopupLevelEnd/MiddleBar/ProgressBar/Gauge/GemCount/Text"));
-            Assert.True(Printed("[analytics] GamePlayed Score=3, IsHighScore=True"));
+            Assert.True(Printed("[analytics] GamePlayed Score=3, IsHighScore=True") && Printed("Experiment_HeroPrices=A"));
+            Assert.True(Printed("[play games] score 3 reported"));
             Assert.True(Printed("[analytics] BoardFailed BoardName=easy1"));
             Assert.Empty(Engine.Errors);
             Restart(boot: false);

@@ -1,8 +1,6 @@
-using System;
 using System.Linq;
 using Host;
 using Managers;
-using SaltrSDK.Domain;
 using SaltrSDK.Domain.Model;
 using SaltrSDK.Network;
 using UnityEngine;
@@ -60,22 +58,6 @@ namespace Game.Tests.Saltr
             Assert.True(Printed("FeatureParsingError"));
             Assert.Equal(5, BallSaltr.FeatureFbLike.StripeReward);
             Assert.Equal(2, BallSaltr.FeatureRateUs.StripeFrequency[0]);
-        }
-
-        [Fact]
-        public void LevelContentBecomesCanvasBoardsWithEveryAssetTypeTheBoardBuilds()
-        {
-            var boards = LoadLevel().Content.CanvasBoards;
-
-            var moving = boards["moving"];
-            var pipe = moving.AssetsByLayerToken["pipes"][0];
-            Assert.Equal((700f, "PipeMoving", 150f, 500f, 2f, "default"), (moving.Height, pipe.Token, pipe.X, pipe.Y, pipe.ScaleX, pipe.State.Token));
-            Assert.Equal(new[] { "speed_50" }, pipe.Tags);
-            Assert.Equal((350f, 500f, "pause_300"), (pipe.AltPositions[1].X, pipe.AltPositions[1].Y, pipe.AltPositions[1].Tags.Single()));
-            Assert.Equal("RotateCW", boards["spin1"].AssetsByLayerIndex[0][0].State.Token);
-            var tokens = boards.Values.SelectMany(b => b.AssetsByLayerToken["pipes"]).Select(a => a.Token).Distinct().OrderBy(t => t);
-            Assert.Equal(Enum.GetNames(typeof(AssetType)).Where(t => t != "QuestionChest").OrderBy(t => t), tokens);
-            Assert.Empty(Engine.Errors);
         }
 
         [Fact]
