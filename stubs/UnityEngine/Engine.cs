@@ -1,9 +1,8 @@
 // Stand-in for the Unity engine (not available here): the player loop. The host (and the tests)
 // register scene builders and prefabs, load the first scene and call Step once per frame; Step
 // runs the life cycle as Unity does: Awake/OnEnable when an object becomes active, Start before a
-// behaviour's first Update, then FixedUpdate and 2D physics, Update, coroutines and Invoke,
-// animation events, LateUpdate, end-of-frame coroutines, and the destroys and scene loads asked
-// for during the frame.
+// behaviour's first Update, then FixedUpdate and 2D physics, Update, coroutines, animation events,
+// LateUpdate, end-of-frame coroutines, and the destroys and scene loads asked for during the frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,7 +21,6 @@ namespace UnityEngine
         private static readonly List<Component> s_pendingAwake = new List<Component>();
         private static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
         private static readonly List<Routine> s_routines = new List<Routine>();
-        private static readonly List<InvokeTimer> s_invokes = new List<InvokeTimer>();
         private static readonly Dictionary<string, Func<GameObject>> s_prefabs = new Dictionary<string, Func<GameObject>>();
         private static readonly Dictionary<string, GameObject> s_prefabAssets = new Dictionary<string, GameObject>();
         private static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
@@ -160,12 +158,10 @@ namespace UnityEngine
                 foreach (var body in ActiveComponents<Rigidbody2D>()) body.Simulate(Time.fixedDeltaTime);
                 foreach (var body in ActiveComponents<Rigidbody>()) body.Simulate(Time.fixedDeltaTime);
                 Time.InFixedStep = false;
-                ResumeRoutines(Routine.Wait.FixedUpdate);
             }
 
             CallAll("Update");
             ResumeRoutines(Routine.Wait.Frame);
-            RunInvokes();
             foreach (var animator in ActiveComponents<Animator>()) animator.Advance();
             foreach (var animation in ActiveComponents<Animation>()) animation.Advance();
             CallAll("LateUpdate");
@@ -191,7 +187,6 @@ namespace UnityEngine
             s_pendingAwake.Clear();
             s_destroyQueue.Clear();
             s_routines.Clear();
-            s_invokes.Clear();
             s_prefabs.Clear();
             s_prefabAssets.Clear();
             s_scenes.Clear();
@@ -392,7 +387,6 @@ namespace UnityEngine
             if (behaviour == null) return;
             s_behaviours.Remove(behaviour);
             foreach (var routine in s_routines.Where(r => r.Owner == behaviour).ToList()) Finish(routine);
-            s_invokes.RemoveAll(i => i.Owner == behaviour);
         }
 
         // ---- messages --------------------------------------------------------------------------
@@ -450,14 +444,13 @@ namespace UnityEngine
             return component != null && !ReferenceEquals(component.gameObject, null) ? component.gameObject.name : target.name;
         }
 
-        // ---- coroutines and Invoke -------------------------------------------------------------
+        // ---- coroutines ------------------------------------------------------------------------
 
         internal sealed class Routine
         {
-            internal enum Wait { Frame, Seconds, FixedUpdate, EndOfFrame, Routine }
+            internal enum Wait { Frame, Seconds, EndOfFrame, Routine }
 
             internal MonoBehaviour Owner;
-            internal IEnumerator Started;
             internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
             internal Wait WaitKind;
             internal float ResumeAt;
@@ -475,20 +468,11 @@ namespace UnityEngine
                 ReportError(e, owner, "StartCoroutine");
                 return null;
             }
-            var routine = new Routine { Owner = owner, Started = enumerator };
+            var routine = new Routine { Owner = owner };
             routine.Stack.Push(enumerator);
             s_routines.Add(routine);
             Advance(routine);
             return new Coroutine { _routine = routine };
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner, Func<Routine, bool> match)
-        {
-            foreach (var routine in s_routines.Where(r => r.Owner == owner && match(r)).ToList())
-            {
-                routine.Done = true;
-                s_routines.Remove(routine);
-            }
         }
 
         private static void ResumeRoutines(Routine.Wait phase)
@@ -551,7 +535,6 @@ namespace UnityEngine
                     routine.ResumeAt = Time.time + ((WaitForSeconds)current).Seconds;
                 }
                 else if (current is WaitForEndOfFrame) routine.WaitKind = Routine.Wait.EndOfFrame;
-                else if (current is WaitForFixedUpdate) routine.WaitKind = Routine.Wait.FixedUpdate;
                 else if (current is Coroutine)
                 {
                     var inner = ((Coroutine)current)._routine;
@@ -574,27 +557,6 @@ namespace UnityEngine
         {
             routine.Done = true;
             s_routines.Remove(routine);
-        }
-
-        private sealed class InvokeTimer
-        {
-            internal MonoBehaviour Owner;
-            internal string Method;
-            internal float At;
-        }
-
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
-        {
-            s_invokes.Add(new InvokeTimer { Owner = owner, Method = method, At = Time.time + time });
-        }
-
-        private static void RunInvokes()
-        {
-            foreach (var timer in s_invokes.Where(i => i.At <= Time.time + 1e-6f).ToList())
-            {
-                s_invokes.Remove(timer);
-                if (timer.Owner && timer.Owner.gameObject.activeInHierarchy) Call(timer.Owner, timer.Method);
-            }
         }
 
         // ---- contacts (delivered by the host) ---------------------------------------------------
