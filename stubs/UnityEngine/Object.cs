@@ -20,8 +20,6 @@ namespace UnityEngine
             set { _name = value; }
         }
 
-        public int GetInstanceID() { return _id; }
-
         public static implicit operator bool(Object o) { return IsAlive(o); }
 
         public static bool operator ==(Object a, Object b)
@@ -48,8 +46,6 @@ namespace UnityEngine
             Engine.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj) { if (IsAlive(obj)) Engine.DestroyNow(obj); }
-
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
@@ -58,18 +54,6 @@ namespace UnityEngine
 
         /// <summary>Only prefabs (registered with Resources) are instantiated in this game.</summary>
         public static Object Instantiate(Object original) { return Engine.InstantiatePrefab(original, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Engine.InstantiatePrefab(original, parent); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.InstantiatePrefab(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.InstantiatePrefab(original, parent); }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            var result = Engine.InstantiatePrefab(original, null);
-            var transform = (result as GameObject)?.transform ?? (result as Component)?.transform;
-            transform.position = position;
-            transform.rotation = rotation;
-            return result;
-        }
 
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 
@@ -97,8 +81,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
         public int layer;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -134,8 +116,6 @@ namespace UnityEngine
             Engine.OnHierarchyActiveChanged(this, was);
         }
 
-        public bool CompareTag(string value) { return tag == value; }
-
         private T AddNew<T>() where T : Component, new()
         {
             var c = new T();
@@ -151,10 +131,7 @@ namespace UnityEngine
             if (type == typeof(RectTransform) && !(_transform is RectTransform)) return ReplaceTransform();
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (var required in new[] { require.m_Type0, require.m_Type1 })
-                {
-                    if (required != null && GetComponent(required) == null) AddComponent(required);
-                }
+                if (GetComponent(require.m_Type0) == null) AddComponent(require.m_Type0);
             }
             var component = (Component)Activator.CreateInstance(type, true);
             component._gameObject = this;
@@ -234,10 +211,6 @@ namespace UnityEngine
             return Engine.LiveObjects.FirstOrDefault(go => go.activeInHierarchy && go.tag == tag);
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
@@ -259,8 +232,6 @@ namespace UnityEngine
                 t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
             }
         }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 
         public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -290,17 +261,13 @@ namespace UnityEngine
             set { _gameObject.tag = value; }
         }
 
-        public bool CompareTag(string value) { return _gameObject.tag == value; }
-        public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
         public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _gameObject.SendMessage(methodName, value, options); }
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _gameObject.SendMessageUpwards(methodName, value, options); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { _gameObject.BroadcastMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _gameObject.BroadcastMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component

@@ -14,30 +14,18 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 
+    public class Texture : Object { }
 
-    public class Texture : Object
-    {
-        public int width { get; set; }
-        public int height { get; set; }
-    }
-
-    public class Texture2D : Texture
-    {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
+    public class Texture2D : Texture { }
 
     /// <summary>Art is not here: a sprite is a named blank placeholder.</summary>
     public class Sprite : Object
     {
-        public Sprite() { }
         public Sprite(string name) { this.name = name; }
-        public Rect rect { get; set; }
-        public Texture2D texture { get; set; }
     }
 
     public class Material : Object
@@ -59,8 +47,6 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 size;
         public Vector3 extents { get { return size / 2; } }
-        public Vector3 min { get { return center - extents; } }
-        public Vector3 max { get { return center + extents; } }
     }
 
     public class Renderer : Component
@@ -97,50 +83,28 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
         public Vector2 size { get; set; } = Vector2.one;
     }
 
     public class ParticleSystem : Component
     {
-        public struct MainModule
-        {
-            private readonly ParticleSystem _system;
-            internal MainModule(ParticleSystem system) { _system = system; }
-            public Color startColor { get { return _system._startColor; } set { _system._startColor = value; } }
-            public float duration { get { return _system._duration; } }
-        }
-
-        internal Color _startColor = Color.white;
-        internal float _duration = 1f;
-
         public bool isPlaying { get; private set; }
-        public MainModule main { get { return new MainModule(this); } }
 
         public void Play() { isPlaying = true; }
-        public void Play(bool withChildren) { Play(); }
-        public void Stop() { isPlaying = false; }
-        public void Stop(bool withChildren) { Stop(); }
-        public void Clear() { }
-        public void Clear(bool withChildren) { }
     }
 
-    /// <summary>A blank placeholder clip with the length the host gives it.</summary>
+    /// <summary>A blank placeholder clip, named.</summary>
     public class AudioClip : Object
     {
-        public float length { get; set; } = 1f;
-        public AudioClip() { }
         public AudioClip(string name) { this.name = name; }
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
         public bool mute { get; set; }
         public bool loop { get; set; }
-        public bool playOnAwake { get; set; }
         public bool isPlaying { get; private set; }
 
         public void Play()
@@ -155,10 +119,9 @@ namespace UnityEngine
         }
 
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
     }
 
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { Skybox = 1, Color = 2 }
 
     public static class RenderSettings
     {
@@ -168,7 +131,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public bool orthographic = true;
         public float orthographicSize = 6.4f;
         public Color backgroundColor = Color.black;
 
@@ -191,5 +153,4 @@ namespace UnityEngine
         public bool blocksRaycasts { get; set; } = true;
         public bool ignoreParentGroups { get; set; }
     }
-
 }
