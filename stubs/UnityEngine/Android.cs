@@ -35,7 +35,6 @@ namespace UnityEngine
             return Default<T>(methodName);
         }
 
-        public T Get<T>(string fieldName) { return Default<T>(fieldName); }
         public T GetStatic<T>(string fieldName) { return Default<T>(fieldName); }
         public void Dispose() { }
         public override string ToString() { return _name; }
@@ -60,19 +59,10 @@ namespace UnityEngine
         public AndroidJavaClass(string className) : base(className) { }
     }
 
-    /// <summary>Network downloads are not made here: every request ends at once with an error.</summary>
+    /// <summary>Network downloads are not made here.</summary>
     public class WWW : IDisposable
     {
-        public WWW(string url) { this.url = url; }
-        public WWW(string url, WWWForm form) : this(url) { }
-
-        public string url { get; private set; }
-        public bool isDone { get { return true; } }
-        public string error { get { return "No network in this build"; } }
-        public string text { get { return ""; } }
-        public byte[] bytes { get { return new byte[0]; } }
-        public Texture2D texture { get { return null; } }
-        public AssetBundle assetBundle { get { return null; } }
+        public WWW(string url) { }
 
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
         public void Dispose() { }
@@ -83,8 +73,6 @@ namespace UnityEngine
     {
         private string _data = "";
 
-        public void AddField(string fieldName, string value) { AddField(fieldName, value, System.Text.Encoding.UTF8); }
-
         public void AddField(string fieldName, string value, System.Text.Encoding e)
         {
             _data += (_data.Length == 0 ? "" : "&") + WWW.EscapeURL(fieldName) + "=" + WWW.EscapeURL(value);
@@ -93,8 +81,5 @@ namespace UnityEngine
         public byte[] data { get { return System.Text.Encoding.UTF8.GetBytes(_data); } }
     }
 
-    public class AssetBundle : Object
-    {
-        public void Unload(bool unloadAllLoadedObjects) { }
-    }
+    public class AssetBundle : Object { }
 }

@@ -29,7 +29,6 @@ namespace UnityEngine
 
         internal readonly Dictionary<string, AnimationClip> Clips = new Dictionary<string, AnimationClip>();
 
-        public RuntimeAnimatorController() { }
         public RuntimeAnimatorController(string name) { this.name = name; }
 
         /// <summary>events: pairs of time and method name, e.g. 0.5f, "ShowEnd_ANIMATOR".</summary>
@@ -93,7 +92,7 @@ namespace UnityEngine
         }
     }
 
-    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+    public enum AnimatorUpdateMode { Normal, UnscaledTime }
 
     public class Animator : Behaviour
     {
@@ -113,10 +112,7 @@ namespace UnityEngine
             _player.Play(clip);
         }
 
-        public void ResetTrigger(string name) { }
         public void StopPlayback() { _player.Stop(); }
-        public void Play(string stateName) { SetTrigger(stateName); }
-        public void SetBool(string name, bool value) { if (value) SetTrigger(name); }
 
         /// <summary>Enabling an animator starts it from its entry state, as Unity does.</summary>
         internal void Rebind()
@@ -137,7 +133,6 @@ namespace UnityEngine
         private readonly List<ClipPlayer> _players = new List<ClipPlayer>();
 
         public RuntimeAnimatorController clips;
-        public bool isPlaying { get { return _players.Any(p => p.Playing != null); } }
 
         public bool Play(string clipName)
         {

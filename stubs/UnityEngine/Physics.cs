@@ -5,22 +5,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity;
         public float gravityScale = 1f;
         public float mass = 1f;
         public bool isKinematic;
         public bool simulated = true;
-
-        public Vector2 position
-        {
-            get { return transform.position; }
-            set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        }
 
         /// <summary>The body's angle around z in degrees, that of its object.</summary>
         public float rotation
@@ -51,7 +42,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1f;
         public bool useGravity = true;
         public float angularDrag = 0.05f;
         public Vector3 angularVelocity;
@@ -63,12 +53,6 @@ namespace UnityEngine
             if (useGravity) velocity += new Vector3(0, -9.81f, 0) * dt;
             transform.position += velocity * dt;
         }
-    }
-
-    public class Collider : Component
-    {
-        public bool enabled = true;
-        public bool isTrigger;
     }
 
     public class Collider2D : Behaviour
@@ -83,23 +67,11 @@ namespace UnityEngine
         public Vector2 size = Vector2.one;
     }
 
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-    }
+    public class CircleCollider2D : Collider2D { }
 
-    public class EdgeCollider2D : Collider2D
-    {
-        public Vector2[] points = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
-    }
+    public class EdgeCollider2D : Collider2D { }
 
     public class PolygonCollider2D : Collider2D { }
-
-    public struct ContactPoint2D
-    {
-        public Vector2 point;
-        public Vector2 normal;
-    }
 
     public class Collision2D
     {
@@ -114,19 +86,6 @@ namespace UnityEngine
         public Collider2D otherCollider { get; private set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
-
-        public Vector2 relativeVelocity
-        {
-            get
-            {
-                var mine = otherCollider.attachedRigidbody;
-                var theirs = rigidbody;
-                return (theirs != null ? theirs.velocity : Vector2.zero) - (mine != null ? mine.velocity : Vector2.zero);
-            }
-        }
-
-        public ContactPoint2D[] contacts { get { return new[] { new ContactPoint2D { point = transform.position } }; } }
     }
 
     public static class Physics2D

@@ -46,7 +46,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Mouse0 = 323 }
+    public enum KeyCode { None = 0, Escape = 27, Mouse0 = 323 }
 
     public static class Input
     {
@@ -55,7 +55,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; } = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_mouseDown; }
-        public static bool GetMouseButton(int button) { return button == 0 && s_mouseDown; }
         public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape ? s_escape : key == KeyCode.Mouse0 && s_mouseDown; }
 
         /// <summary>The host's tap: the mouse button is down during the next frame.</summary>
@@ -74,13 +73,12 @@ namespace UnityEngine
         internal static void EndFrame() { s_mouseDown = s_escape = false; }
     }
 
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
+    public enum ScreenOrientation { Unknown, Portrait, LandscapeLeft, AutoRotation }
 
     public static class Screen
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
-        public static float dpi { get { return 420f; } }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
         public static bool autorotateToPortrait { get; set; } = true;
         public static bool autorotateToPortraitUpsideDown { get; set; } = true;
@@ -95,7 +93,6 @@ namespace UnityEngine
         }
     }
 
-
     /// <summary>The host stands in for a mid-range phone.</summary>
     public static class SystemInfo
     {
@@ -104,7 +101,7 @@ namespace UnityEngine
         public static int systemMemorySize { get; set; } = 3072;
     }
 
-    public enum SystemLanguage { Arabic = 1, Indonesian = 20, Thai = 36, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Korean = 23, Portuguese = 28, Russian = 30, Spanish = 34, Turkish = 37, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
+    public enum SystemLanguage { Arabic = 1, Indonesian = 20, Thai = 36, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Korean = 23, Portuguese = 28, Russian = 30, Spanish = 34, Turkish = 37, ChineseSimplified = 40, ChineseTraditional = 41 }
 
     public static class Application
     {
@@ -146,7 +143,6 @@ namespace UnityEngine
             Engine.Errors.Add(exception);
             Engine.Print("[exception] " + exception);
         }
-
     }
 
     /// <summary>Kept in a file in persistentDataPath, written at every change, so it survives a restart.</summary>
@@ -155,8 +151,6 @@ namespace UnityEngine
         private class Store
         {
             public Dictionary<string, int> Ints = new Dictionary<string, int>();
-            public Dictionary<string, float> Floats = new Dictionary<string, float>();
-            public Dictionary<string, string> Strings = new Dictionary<string, string>();
         }
 
         private static Store s_store;
@@ -180,23 +174,12 @@ namespace UnityEngine
         /// <summary>Every key with its value, for the host's prefs command.</summary>
         public static IEnumerable<KeyValuePair<string, object>> All()
         {
-            return Data.Ints.Select(p => new KeyValuePair<string, object>(p.Key, p.Value))
-                .Concat(Data.Floats.Select(p => new KeyValuePair<string, object>(p.Key, p.Value)))
-                .Concat(Data.Strings.Select(p => new KeyValuePair<string, object>(p.Key, p.Value)))
-                .OrderBy(p => p.Key, StringComparer.Ordinal);
+            return Data.Ints.Select(p => new KeyValuePair<string, object>(p.Key, p.Value)).OrderBy(p => p.Key, StringComparer.Ordinal);
         }
 
         public static int GetInt(string key, int defaultValue = 0) { int v; return Data.Ints.TryGetValue(key, out v) ? v : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { float v; return Data.Floats.TryGetValue(key, out v) ? v : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { string v; return Data.Strings.TryGetValue(key, out v) ? v : defaultValue; }
 
-        public static void SetInt(string key, int value) { Remove(key); Data.Ints[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { Remove(key); Data.Floats[key] = value; Save(); }
-        public static void SetString(string key, string value) { Remove(key); Data.Strings[key] = value; Save(); }
-
-        public static bool HasKey(string key) { return Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key); }
-
-        public static void DeleteKey(string key) { Remove(key); Save(); }
+        public static void SetInt(string key, int value) { Data.Ints[key] = value; Save(); }
 
         public static void DeleteAll()
         {
@@ -205,20 +188,12 @@ namespace UnityEngine
         }
 
         public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Data)); }
-
-        private static void Remove(string key)
-        {
-            Data.Ints.Remove(key);
-            Data.Floats.Remove(key);
-            Data.Strings.Remove(key);
-        }
     }
 
     public static class Resources
     {
         /// <summary>The prefab the host registered under path (Engine.RegisterPrefab), or null.</summary>
         public static Object Load(string path) { return Engine.LoadPrefab(path); }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 
         public static T[] FindObjectsOfTypeAll<T>() where T : Object
@@ -230,7 +205,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-
     public static class SceneManager
     {
         /// <summary>As in Unity, the load happens at the end of the frame.</summary>

@@ -14,8 +14,6 @@ namespace UnityEngine.Events
     {
         private readonly List<UnityAction> _listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { _listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { _listeners.Remove(call); }
-        public void RemoveAllListeners() { _listeners.Clear(); }
         public void Invoke() { foreach (var listener in _listeners.ToList()) listener(); }
     }
 
@@ -23,7 +21,6 @@ namespace UnityEngine.Events
     {
         private readonly List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { _listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { _listeners.Remove(call); }
         public void RemoveAllListeners() { _listeners.Clear(); }
         public void Invoke(T0 arg0) { foreach (var listener in _listeners.ToList()) listener(arg0); }
     }
@@ -95,17 +92,14 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
     public class MaskableGraphic : Graphic { }
 
     public class Image : MaskableGraphic
     {
-
         public Sprite sprite { get; set; }
         public float fillAmount { get; set; } = 1f;
-        public Material material { get; set; }
         public void SetNativeSize() { }
     }
 
@@ -180,17 +174,11 @@ namespace UnityEngine.UI
     {
         public float preferredHeight { get; set; } = -1;
     }
-
-    public class Shadow : Behaviour
-    {
-        public Color effectColor { get; set; } = new Color(0, 0, 0, 0.5f);
-    }
-
 }
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled }
+    public enum AnalyticsResult { Ok }
 
     /// <summary>No analytics service here: each event is printed with its data.</summary>
     public static class Analytics
