@@ -15,8 +15,8 @@ namespace Soomla.Store
 
     public static class SoomlaStore
     {
-        /// <summary>Takes the catalogue, then restores the app store's transactions: the billing
-        /// stand-in has none to restore.</summary>
+        /// <summary>Takes the catalogue, then restores the app store's transactions: there are none,
+        /// as the game sells nothing for real money.</summary>
         public static void Initialize(IStoreAssets storeAssets)
         {
             StoreInfo.Save(storeAssets.GetCurrencies().Cast<VirtualItem>().Concat(storeAssets.GetCurrencyPacks())
@@ -46,7 +46,7 @@ namespace Soomla.Store
         }
     }
 
-    /// <summary>The billing stand-in never defers a purchase, so OnMarketPurchaseDeferred is not raised.</summary>
+    /// <summary>The game sells nothing for real money, so the market purchase events are not raised.</summary>
     public static class StoreEvents
     {
         public static Action<PurchasableVirtualItem> OnItemPurchaseStarted = delegate { };

@@ -1,6 +1,5 @@
 // Stand-in for the Soomla store library (Soomla.Store, not available here): the inventory, kept in
-// a file under persistentDataPath, and the app store's billing, which answers every real-money
-// purchase unpaid.
+// a file under persistentDataPath.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,12 +34,6 @@ namespace Soomla.Store
 
         public static void GiveItem(string itemId, int amount)
         {
-            var pack = StoreInfo.GetItem(itemId) as VirtualCurrencyPack;
-            if (pack != null)
-            {
-                GiveItem(pack.CurrencyItemId, pack.CurrencyAmount * amount);
-                return;
-            }
             SetBalance(itemId, GetItemBalance(itemId) + amount);
         }
 
@@ -51,9 +44,9 @@ namespace Soomla.Store
         }
 
         /// <summary>
-        /// Pays as the item's purchase type says: a virtual price is checked (InsufficientFundsException
-        /// when short) and taken; real money goes to the billing stand-in, which cancels the purchase
-        /// unless a test set MarketBilling.Paid. A lifetime good already owned is not bought again.
+        /// Pays the item's price in another item: it is checked (InsufficientFundsException when short)
+        /// and taken. The game sells nothing for real money. A lifetime good already owned is not
+        /// bought again.
         /// </summary>
         public static void BuyItem(string itemId)
         {
@@ -66,22 +59,13 @@ namespace Soomla.Store
             {
                 return;
             }
-            var price = item.PurchaseType as PurchaseWithVirtualItem;
-            if (price != null && GetItemBalance(price.TargetItemId) < price.Amount)
+            var price = (PurchaseWithVirtualItem)item.PurchaseType;
+            if (GetItemBalance(price.TargetItemId) < price.Amount)
             {
                 throw new InsufficientFundsException(price.TargetItemId);
             }
             StoreEvents.OnItemPurchaseStarted(item);
-            if (price != null)
-            {
-                TakeItem(price.TargetItemId, price.Amount);
-            }
-            else if (!MarketBilling.Paid)
-            {
-                Engine.Print("[billing] " + ((PurchaseWithMarket)item.PurchaseType).ProductId + " not paid: cancelled");
-                StoreEvents.OnMarketPurchaseCancelled(item);
-                return;
-            }
+            TakeItem(price.TargetItemId, price.Amount);
             GiveItem(itemId, 1);
             StoreEvents.OnItemPurchased(item, string.Empty);
         }
@@ -91,12 +75,6 @@ namespace Soomla.Store
             Balances[itemId] = StoreInfo.GetItem(itemId) is LifetimeVG ? Math.Min(balance, 1) : balance;
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(Balances));
         }
-    }
-
-    /// <summary>The app store's billing answers unpaid. Only a test's own call may set Paid.</summary>
-    public static class MarketBilling
-    {
-        public static bool Paid = false;
     }
 
     public class InsufficientFundsException : Exception

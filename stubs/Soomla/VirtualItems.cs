@@ -35,17 +35,15 @@ namespace Soomla.Store
         }
     }
 
-    /// <summary>Giving or buying a pack gives its amount of the currency.</summary>
+    /// <summary>An amount of a currency sold for real money: the game offers no pack.</summary>
     public class VirtualCurrencyPack : PurchasableVirtualItem
     {
         public int CurrencyAmount { get; private set; }
-        public string CurrencyItemId { get; private set; }
 
         public VirtualCurrencyPack(string name, string description, string itemId, int currencyAmount, string currencyItemId, PurchaseType purchaseType)
             : base(name, description, itemId, purchaseType)
         {
             CurrencyAmount = currencyAmount;
-            CurrencyItemId = currencyItemId;
         }
     }
 
@@ -79,17 +77,6 @@ namespace Soomla.Store
         {
             TargetItemId = targetItemId;
             Amount = amount;
-        }
-    }
-
-    /// <summary>Paid with real money through the app store's billing.</summary>
-    public class PurchaseWithMarket : PurchaseType
-    {
-        public string ProductId { get; private set; }
-
-        public PurchaseWithMarket(string productId, double price)
-        {
-            ProductId = productId;
         }
     }
 }
