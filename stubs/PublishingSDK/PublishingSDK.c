@@ -121,8 +121,6 @@ void PublishingSDK_Unity_ShowMoreFreeGames(void)
 /* Nothing else is on screen or running in the background here. */
 void PublishingSDK_Unity_Pause(void) {}
 void PublishingSDK_Unity_Resume(void) {}
-void PublishingSDK_Unity_SetGameLanguage(int gameLanguage) {}
-void PublishingSDK_Unity_SendPurchaseEvent(const char *contentID, int purchaseAction, float pricePaid, const char *currency) {}
 
 /* No ad is ever left open, so the back key is never taken. */
 int PublishingSDK_Unity_OnBackPressed(void)
