@@ -75,7 +75,6 @@ namespace Host
             var themes = Add<ThemeManager>("ThemeManager");
             var themeList = new List<Theme>();
             AddThemes(themeList);
-            if (themeList.Count == 0) themeList.Add(new Theme { name = "Default", color = Color.white, spikeBodyColor = Color.black, baclgroundColor = Color.white });
             Wire(themes, "_themes", themeList);
             persistent.Add(themes.gameObject);
 
