@@ -243,7 +243,7 @@ namespace Welnora.Jump
         #region Default order
         /// <summary>
         /// For the first _boardsCount boards this yields 0, 1, 2 in order; after that it picks at
-        /// random, never the last board again.
+        /// random, never the last board again unless it is the only one.
         /// </summary>
         int GetNextBoardIndexByDefaultOrder()
         {
@@ -251,9 +251,8 @@ namespace Welnora.Jump
             if (CreatedBoardsCount >= _boardsCount)
             {
                 boardIndex = UnityEngine.Random.Range(0, _boardsCount);
-                // With only one board this loop never ends, because every draw equals the last
-                // index.
-                while (_lastBoardIndex == boardIndex)
+                // A single board is served again, as there is no other to draw.
+                while (_boardsCount > 1 && _lastBoardIndex == boardIndex)
                 {
                     boardIndex = UnityEngine.Random.Range(0, _boardsCount);
                 }

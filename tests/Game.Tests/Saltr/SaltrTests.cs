@@ -72,6 +72,9 @@ namespace Game.Tests.Saltr
             Assert.Equal(new[] { "glass", "moving", "spin1", "spin2" }, names.Skip(2).OrderBy(n => n));
             Assert.Equal("easy2", new EasyGameplaySaltrBoardManager(boards, 2).GetNextBoard().Token);
             Assert.Null(new EasyGameplaySaltrBoardManager(boards, 4).GetNextBoard());
+
+            var single = new SaltrBoardManager(boards.Where(b => b.Key == "glass").ToDictionary(b => b.Key, b => b.Value), null);
+            Assert.Equal(new[] { "glass", "glass" }, new[] { single.GetNextBoard().Token, single.GetNextBoard().Token });
         }
     }
 }
