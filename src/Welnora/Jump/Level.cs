@@ -119,7 +119,6 @@ namespace Welnora.Jump
             _sessionLengthCalculator.Start();
             
             Application.targetFrameRate = 60;
-            _audioPlayer = GameObject.Find("AudioPlayer").GetComponent<AudioPlayer>();
 
             _ballSaltr = _gameManager.BallSaltr;
             // The easy-gameplay manager reads the play count before IncreaseTotalPlayCount below,
@@ -157,6 +156,7 @@ namespace Welnora.Jump
             _gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
             _uiManager = _game.transform.Find(UIGOName).GetComponent<UIManager>();
             _uiManager.ScoreUI.Hide();
+            _audioPlayer = GameObject.Find("AudioPlayer").GetComponent<AudioPlayer>();
         }
 
         #region BallManager listeners

@@ -21,6 +21,19 @@ namespace Game.Tests.Start
         }
 
         [Fact]
+        public void TheIntroManagersEndLoadsTheLevelWithItsMusicBeforeTheIntroIsSeen()
+        {
+            GameHost.Boot();
+            Run("wait 1", "click Canvas/LicensePopup/BtnAccept");
+            Find("IntroAnimationManager").GetComponent<IntroAnimationManager>().EndAnimation();
+            Run("wait 0.1");
+
+            Assert.Equal("Level", Engine.ActiveScene);
+            Assert.True(Printed("[sound] BackgroundMusic"));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
         public void ASecondStartGoesStraightToTheTitleScreen()
         {
             GameHost.Boot();
