@@ -51,10 +51,10 @@ namespace Welnora.Jump
         bool _giveAdReward;
         /// <summary>
         /// Static so that only one SDK instance exists, even if the manager object is created
-        /// again; StartSDK returns early when one is set.
+        /// again; StartSDK then hands that instance's callbacks to the new manager.
         /// </summary>
         static PublishingSDK.PublishingSDK sdk;
-        bool _sdkReady;
+        static bool _sdkReady;
 
         #endregion
 
@@ -137,15 +137,17 @@ namespace Welnora.Jump
 
         public void StartSDK()
         {
+            InitIVAvailabilityDictionary();
+            isEnabled = true;
             if (sdk != null)
             {
+                Listener.SetListener(this);
+                CheckIncentivizedAvailabilityForAllLocations();
                 return;
             }
-            InitIVAvailabilityDictionary();
             // Only the Android game key is passed, on every platform.
             string gameKey = IxtaRexAndroidGameKey;
             string gameVersion = "1.0.3";
-            isEnabled = true;
             bool isDebug = false;
             GameLanguage language = GetPublishingLanguageCode();
             // The SDK is not ready until it calls SDKReady; IsSdkReady stays false until then.

@@ -45,6 +45,15 @@ namespace Game.Tests.Ads
             Assert.True(Printed("[ad] banner banner_gameplay_bottom"));
             PlayAndDie();
             Assert.True(Printed("[ad] banner banner_gameplay_bottom hidden"));
+
+            Object.Destroy(AdsManager.Instance.gameObject);
+            var again = new GameObject(AdsManager.GOName).AddComponent<AdsManager>();
+            again.IncentivizedAdCloseEvent += status => _closed = status;
+            Run("wait 0.1");
+            Assert.True(again.IsSdkReady && again.IsIncentivizedVideoAvailable(AdsManager.IV_VideoRevive));
+            again.ShowIncentivizedAd(AdsManager.IV_VideoRevive);
+            Run("wait 0.1");
+            Assert.Equal(IncentivizedAdStatus.Completed, _closed);
             Assert.Empty(Engine.Errors);
         }
 
