@@ -144,7 +144,8 @@ namespace Welnora.Jump
 
 		public void Blow()
 		{
-			// The pending gravity restore must not fire after death and undo StopMovement.
+			// The pending gravity restore, after a flap or a resume, must not fire after death and
+			// undo StopMovement.
 			if (_flyCancellationTween != null)
 			{
 				_flyCancellationTween.Kill();
@@ -174,6 +175,10 @@ namespace Welnora.Jump
 
 		void OnDestroy()
 		{
+			if (_flyCancellationTween != null)
+			{
+				_flyCancellationTween.Kill();
+			}
 			_skinManager.SkinChangedEvent -= OnSkinChanged;
 			_gameManager.GameUnPausedEvent -= OnGameResumed;
 		}
@@ -190,7 +195,11 @@ namespace Welnora.Jump
 		private void OnGameResumed()
 		{
 			StopMovement();
-			DOVirtual.DelayedCall(1f, AddGravity);
+			if (_flyCancellationTween != null)
+			{
+				_flyCancellationTween.Kill();
+			}
+			_flyCancellationTween = DOVirtual.DelayedCall(1f, AddGravity);
 		}
 
 		private void StopMovement()

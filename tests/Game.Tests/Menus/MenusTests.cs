@@ -62,6 +62,10 @@ namespace Game.Tests.Menus
             Assert.NotNull(Find("PopupPause"));
             Run("back", "wait 3.5", "pause", "wait 0.5");
             Assert.NotNull(Find("PopupPause"));
+
+            var rigid = ball.GetComponent<Rigidbody2D>();
+            Run("resume", "click PopupPause/Buttons/BtnResume", "wait 3.2", "touch DotObtacle/View", "wait 1");
+            Assert.Equal(0f, rigid.gravityScale);
             Assert.Empty(Engine.Errors);
         }
 
