@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using PathologicalGames;
+using SaltrSDK.Domain.InternalModel.Canvas;
+using SaltrSDK.Domain.Model.Canvas;
 using Soomla;
 using Soomla.Product;
 using UnityEngine;
@@ -90,6 +93,22 @@ namespace Game.Tests.Play
             Assert.NotEqual(place, mover.localPosition);
             Assert.True(Printed("[analytics] BoardPassed BoardName=easy1"));
             Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void AMoverResetToAPausedPointWaitsThereBeforeMovingOn()
+        {
+            var mover = new GameObject("View").AddComponent<AssetMoverNew>();
+            mover.transform.SetParent(new GameObject("Mover").transform);
+            mover.Init(new SLTCanvasAsset { Tags = new List<string>(), AltPositions = new List<SLTCanvasAssetPlaceHolder> {
+                new SLTCanvasAssetPlaceHolder { X = 200, Y = 300, Tags = new List<string> { "default", "pause_1000" } },
+                new SLTCanvasAssetPlaceHolder { X = 300, Y = 300, Tags = new List<string> { "reset" } } } }, 667);
+            mover.StartMoving();
+
+            Run("wait 3");
+            Assert.Equal((Vector3)BallSaltr.SLTToWorldPosition(200, 300, 667), mover.transform.parent.localPosition);
+            Run("wait 1");
+            Assert.NotEqual((Vector3)BallSaltr.SLTToWorldPosition(200, 300, 667), mover.transform.parent.localPosition);
         }
 
         [Fact]

@@ -137,10 +137,10 @@ namespace Welnora.Jump.Common
                 // With the default speed of 3, a speed_50 tag gives 3 * 0.5 / 100 = 0.015 units
                 // per fixed step.
                 _step = (MovingDefaultSpeed * _currentPoint.SpeedFactor) / 100f;
+                // Also set after a delayed call; after a reset, the recursive call starts motion
+                // itself, or leaves it stopped for the reset point's pause.
+                _isStarted = true;
             }
-
-            // Also set after a delayed call, so motion resumes in both branches.
-            _isStarted = true;
         }
 
         private float CalculateDelay()
