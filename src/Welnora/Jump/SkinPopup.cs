@@ -479,9 +479,11 @@ namespace Welnora.Jump {
 
                     // Play animation to make bounce effect to hero on effect
 
-                    var startPosition = hero.transform.localPosition;
+                    // Items rest at x 0 (SetHeroItemPosition), so a bounce cut short by a new
+                    // tap still returns there.
+                    var startPosition = new Vector3(0F, hero.transform.localPosition.y, hero.transform.localPosition.z);
                     var endPosition = new Vector3(
-                        hero.transform.localPosition.x + 0.2F,
+                        startPosition.x + 0.2F,
                         hero.transform.localPosition.y,
                         hero.transform.localPosition.z);
 

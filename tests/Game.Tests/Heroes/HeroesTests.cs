@@ -71,6 +71,8 @@ namespace Game.Tests.Heroes
             Assert.Equal(0.1f, Find(Skins + "Gauge/FillArea").GetComponent<Image>().fillAmount, 3);
             var donutGlow = Find(Skins + "Container/Scroll").transform.GetChild(1).Find("MeshContainer/Glow");
             Assert.Equal(new Color(1f, 1 / 8f, 7 / 8f, 0.8f), donutGlow.GetComponent<SpriteRenderer>().color);
+            Run("click " + Skins + "BtnCenter", "wait 0.1", "click " + Skins + "BtnCenter", "wait 1");
+            Assert.Equal(0f, Find(Skins + "Container/Scroll").transform.GetChild(2).localPosition.x);
 
             Run("click " + Skins + "BtnNext", "wait 1");
             Assert.Equal("3. PUMPKIN", Text(Skins + "NameText"));
