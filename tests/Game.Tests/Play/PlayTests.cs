@@ -112,6 +112,17 @@ namespace Game.Tests.Play
         }
 
         [Fact]
+        public void AClockwiseRotatorTurnsClockwise()
+        {
+            var rotator = new GameObject("Rotator").AddComponent<Rigidbody2D>().gameObject.AddComponent<AssetRotator>();
+            rotator.RotateDirection = RotateDirection.Clockwise;
+            rotator.Speed = 5;
+            rotator.StartRotating();
+            Run("wait 0.1");
+            Assert.True(rotator.GetComponent<Rigidbody2D>().rotation < 0);
+        }
+
+        [Fact]
         public void GlassAndGemsCountUpOnTheHudOneByOneAndTheFirstGlassRemovesTheSafetyFloor()
         {
             StartAtTitleScreen();

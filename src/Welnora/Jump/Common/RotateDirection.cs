@@ -7,8 +7,8 @@ namespace Welnora.Jump.Common
     /// </summary>
     public enum RotateDirection
     {
-        Clockwise = -1,
-        CounterClockwise = 1,
+        Clockwise = 1,
+        CounterClockwise = -1,
         /// <summary>
         /// The values are -1 and 1, so a cast to int can directly scale an angle or speed.
         /// </summary>
