@@ -105,6 +105,8 @@ namespace Welnora.Jump {
 
         public void InitUIElements() {
             _itemsContainer = transform.Find("Container");
+            _itemsContainerInitPos = _itemsContainer.localPosition;
+            _itemsContainerInitRot = _itemsContainer.eulerAngles;
 
             _scrollSnapTrans = _itemsContainer.Find("Scroll");
             _scrollSnap = _scrollSnapTrans.GetComponent<ScrollSnap>();
