@@ -15,6 +15,7 @@ namespace Welnora.Jump
         private Text _textScore;
         private Animator _timerAnimator;
         private Text _textAdded;
+        private Vector3 _textAddedPosition;
 
         private GameObject _btnPause;
         private GameManager _gameManager;
@@ -31,6 +32,7 @@ namespace Welnora.Jump
 
             _textAdded = container.Find("TxtAdded").GetComponent<Text>();
             _textAdded.color = new Color(1,1,1,0);
+            _textAddedPosition = _textAdded.transform.localPosition;
 
             _btnPause = transform.Find("PauseButton").gameObject;
             _btnPause.transform.Find("Sprite").GetComponent<PauseButtonScript>().ClickEvent += OnPauseButtonClicked;
@@ -94,8 +96,10 @@ namespace Welnora.Jump
             val += (Int32)count;
             _textScore.text = val.ToString();
 
-            // The floater starts fully transparent and only shows once the fade to 1 runs.
+            // The floater starts fully transparent, where it stood at Init, and only shows once
+            // the fade to 1 runs.
             _textAdded.color = new Color(1, 1, 1, 0);
+            _textAdded.transform.localPosition = _textAddedPosition;
             _textAdded.text = "+" + count;
 
             Sequence seq = DOTween.Sequence();

@@ -138,6 +138,15 @@ namespace Game.Tests.Play
             Run("wait 0.5");
             Assert.Equal("4", Text("Game/UI/ScoreUI/Container/Score"));
             Assert.Null(Find("Game/UI/ScoreUI/Container/HitAnim"));
+
+            var floater = Find("Game/UI/ScoreUI/Container/TxtAdded").transform;
+            UIManager.Instance.ScoreUI.ShowAddedFloater(3);
+            Run("wait 1");
+            float x = floater.position.x;
+            UIManager.Instance.ScoreUI.ShowAddedFloater(3);
+            Run("wait 1");
+            Assert.Equal(x, floater.position.x);
+            Assert.Equal("10", Text("Game/UI/ScoreUI/Container/Score"));
             Assert.Empty(Engine.Errors);
         }
 
