@@ -33,7 +33,7 @@ namespace Welnora.Jump
 			else
 			{
 				// Продолжить, если нету подходящего Market'a
-				CheckComplete(true);
+				CheckComplete(false);
 			}
 		}
 
