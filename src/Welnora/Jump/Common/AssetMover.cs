@@ -59,12 +59,13 @@ namespace Welnora.Jump.Common
         }
 
         /// <summary>
-        /// An asset with no alt positions never starts a tween, so pause and play do nothing.
+        /// An asset with fewer than two alt positions never starts a tween, so pause and play do
+        /// nothing.
         /// </summary>
         public void StartMoving()
         {
             this.ParseMoverPathOutOfAltPositions();
-            if (_moverPathPoints.Count > 0)
+            if (_moverPathPoints.Count > 1)
             {
                 _currentPositionIndex = 0;
                 this.StartCoroutine(this.StartSequenceCo());
@@ -91,8 +92,6 @@ namespace Welnora.Jump.Common
                 _altPositionDirection = AltPositionDirection.Backward;
             }
 
-            // A single-point path takes the index-0 branch and reads index 1, which is out of
-            // range.
             var nextPointIndex = _currentPositionIndex + (int)_altPositionDirection;
             var currentPoint = _moverPathPoints[_currentPositionIndex];
             var nextPoint = _moverPathPoints[nextPointIndex];

@@ -75,8 +75,8 @@ namespace Welnora.Jump.Common
         public void StartMoving()
         {
             ParseMoverPathOutOfAltPositions();
-            // Unlike AssetMover, the coroutine always starts; the empty check runs after the 0.4
-            // second wait.
+            // Unlike AssetMover, the coroutine always starts; the check for a path of two points or
+            // more runs after the 0.4 second wait.
             this.StartCoroutine(this.StartMovingCo());
         }
 
@@ -84,7 +84,7 @@ namespace Welnora.Jump.Common
         {
             yield return new WaitForSeconds(0.4f);
 
-            if (_moverPathPoints.Count > 0)
+            if (_moverPathPoints.Count > 1)
             {
                 _currentPositionIndex = 0;
                 CalculateInfoToNextPoint();
@@ -158,7 +158,6 @@ namespace Welnora.Jump.Common
 
         private void UpdateMovingPoints()
         {
-            // A single-point path reads index 1 and throws.
             _nextPointIndex = _currentPositionIndex + (int) _altPositionDirection;
             _nextPoint = _moverPathPoints[_nextPointIndex];
             _currentPoint = _moverPathPoints[_currentPositionIndex];
