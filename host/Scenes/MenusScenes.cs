@@ -86,7 +86,7 @@ namespace Host
             var likeWelnora = Button("LikeWelnora", stripes).transform;
             Add<MeshRenderer>("gem3D", Ui("Gem", likeWelnora).transform);
             Label("Text", Ui("Value", likeWelnora).transform);
-            Button("LikeWhatGames", stripes);
+            Add<MeshRenderer>("gem3D", Ui("Gem", Button("LikeWhatGames", stripes).transform).transform);
             Label("TxtNoAds", Ui("NoAds", stripes).transform);
             var video = Button("Video", stripes).transform;
             Add<MeshRenderer>("Gem", Ui("GemPanel", video).transform);

@@ -218,7 +218,7 @@ namespace Welnora.Jump
 			_stripeWelnoraVideo3DIcon.color = new Color(_stripeWelnoraVideo3DIcon.color.r, _stripeWelnoraVideo3DIcon.color.g, _stripeWelnoraVideo3DIcon.color.b, Gem3DIconAlpha);
 			
 			_btnStripeLikeWhatGames = _specialContainer.Find("LikeWhatGames").GetComponent<Button>();
-			_stripeWhatGamesLike3DIcon = _btnStripeLikeWelnora.transform.Find("Gem/gem3D").GetComponent<MeshRenderer>().material;
+			_stripeWhatGamesLike3DIcon = _btnStripeLikeWhatGames.transform.Find("Gem/gem3D").GetComponent<MeshRenderer>().material;
 			_stripeWhatGamesLike3DIcon.color = new Color(_stripeWhatGamesLike3DIcon.color.r, _stripeWhatGamesLike3DIcon.color.g, _stripeWhatGamesLike3DIcon.color.b, Gem3DIconAlpha);
 			
 			_fbLikeGemsCount = _btnStripeLikeWelnora.transform.Find("Value/Text").GetComponent<Text>();
