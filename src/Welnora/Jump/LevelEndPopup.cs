@@ -553,7 +553,7 @@ namespace Welnora.Jump
 					}
                     float scale = isUnlockedAllHeroes ? 1.5f : 1;
                     
-					_btnSkinMesh = PoolManager.Pools["Skins"].Spawn("Burger");
+					_btnSkinMesh = PoolManager.Pools["Skins"].Spawn(_nextHeroId);
 					_btnSkinMesh.parent = _btnSkinsRotator;
 					_btnSkinMesh.localScale = new Vector3(scale,scale,scale);
 					_btnSkinMesh.localPosition = Vector3.zero;
