@@ -45,11 +45,15 @@ namespace Welnora.Jump
         }
         
         /// <summary>
-        /// This assumes ThemeManager.Instance still exists when the object is destroyed.
+        /// Stops waiting for a ThemeManager that has not come yet, or leaves the one that is there.
         /// </summary>
         private void OnDestroy()
         {
-	        Managers.ThemeManager.Instance.ThemeChangedEvent -= OnThemeChanged;
+	        Managers.ThemeManager.Ready -= OnThemeManagerReady;
+	        if (Managers.ThemeManager.Instance != null)
+	        {
+		        Managers.ThemeManager.Instance.ThemeChangedEvent -= OnThemeChanged;
+	        }
 		}
         
         /// <summary>
