@@ -200,9 +200,6 @@ public class ChestPopup : Welnora.Core.UI.Popup
         DisableOfferUIWithAnimation();
         questionAnimator.enabled = false;
         questionShape.DOLocalRotate(new Vector3(-90f, 0f, 90f), 0.3f).OnComplete(delegate {
-            // Gems are credited here, before the ad result is known, so a skipped or failed ad
-            // still keeps them.
-            GenerateRewardAmount();
             // Subscribed only inside the tween callback, right before the ad is shown; the handler
             // removes itself on the first close.
             AdsManager.Instance.IncentivizedAdCloseEvent += OnIncentivizedAdClose;
@@ -228,6 +225,7 @@ public class ChestPopup : Welnora.Core.UI.Popup
         AdsManager.Instance.IncentivizedAdCloseEvent -= OnIncentivizedAdClose;
         if (status == IncentivizedAdStatus.Completed)
         {
+            GenerateRewardAmount();
             EnableOfferCanvasGroup(false);
             questionAnimator.enabled = true;
             questionAnimator.SetTrigger("Unlock");

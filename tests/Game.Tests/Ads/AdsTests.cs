@@ -124,6 +124,19 @@ namespace Game.Tests.Ads
         }
 
         [Fact]
+        public void AChestVideoThatFailsGivesNoGems()
+        {
+            Start(3);
+            PlayAndDie("QuestionChest");
+            Run("quit");
+            Engine.QuitRequested = false; // the game goes on with the ads SDK closed, so the video fails
+            Run("wait 2", "click UI/PopupChest/OfferPart/BtnWatch", "wait 3.5");
+            Assert.Equal(IncentivizedAdStatus.Failed, _closed);
+            Assert.Null(Find("UI/PopupChest"));
+            Assert.Equal(0, Gems);
+        }
+
+        [Fact]
         public void MissingOutOnTheChestLeadsToTheLevelEnd()
         {
             Start(3);
