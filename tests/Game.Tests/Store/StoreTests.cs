@@ -23,6 +23,15 @@ namespace Game.Tests.Store
             Assert.Equal("Burger", Store.BossId);
             Assert.Equal(8, Store.LockedHeroesCount);
             Assert.Equal("Donut", HeroSkinManager.Instance.GetNextToUnlockHeroId());
+
+            var appData = SaltrSDK.Network.SLTDownloadManager.DataFiles["getAppData.json"];
+            SaltrSDK.Network.SLTDownloadManager.DataFiles["getAppData.json"] = appData.Replace("""Donut\", \"Rugby""", """Rugby\", \"Donut""");
+            Run("pause", "resume", "wait 0.1");
+            GameManager.isRealoadSaltrLevel = true;
+            UnityEngine.Object.FindObjectOfType<BallSaltr>().InitBallSaltr();
+            Run("wait 0.1");
+            heroes = Store.ProductsController.GetGoodsList<HeroSkin>();
+            Assert.Equal(BallSaltr.FeatureHeroOrder.OrderList, heroes.Select(h => h.ItemId));
         }
     }
 }

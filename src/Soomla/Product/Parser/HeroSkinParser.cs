@@ -21,6 +21,7 @@ namespace Soomla.Product.Parser
         public override List<VirtualGood> ParseSaltrData()
         {
             List<VirtualGood> goodsList = new List<VirtualGood>();
+            _infoList = BuildInfoList();
             
 	        int counter = 0;
             // The counter advances for every entry, even skipped ones, so it stays aligned with
