@@ -99,7 +99,7 @@ public class BallSaltr : SaltrUnity
 
 		Soomla.PurchaseController.Instance.UpdateData();
 		// Needs an object at "Utils/Bugsnag" in the scene, or this throws.
-		GameObject.Find("Utils/Bugsnag").gameObject.SetActive(!FeatureCommonSettings.BugSnagDisabled);
+		GameObject.Find("Utils").transform.Find("Bugsnag").gameObject.SetActive(!FeatureCommonSettings.BugSnagDisabled);
 
 		DataLoadedEvent();
 	}

@@ -61,6 +61,21 @@ namespace Game.Tests.Saltr
         }
 
         [Fact]
+        public void WithBugsnagDisabledTheLevelLoadsASecondTime()
+        {
+            SLTDownloadManager.DataFiles["getAppData.json"] = SLTDownloadManager.DataFiles["getAppData.json"]
+                .Replace("""\"BugSnagDisabled\": false""", """\"BugSnagDisabled\": true""");
+            LoadLevel();
+            var loaded = 0;
+            BallSaltr.DataLoadedEvent += () => loaded++;
+            GameManager.isRealoadSaltrLevel = true;
+            BallSaltr.InitBallSaltr();
+            Run("wait 0.1");
+            Assert.Equal(1, loaded);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
         public void EasyBoardsComeFirstThenTheOthersByTheRandomizationRange()
         {
             var boards = LoadLevel().Content.CanvasBoards;
