@@ -31,11 +31,13 @@ public class Loading : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Hide is instant, with no tween, so an unfinished Show fade may still push alpha back up.
+	/// Hide is instant, with no tween, and stops an unfinished Show fade so it cannot push alpha
+	/// back up.
 	/// </summary>
 	public void Hide()
 	{
 		_canvasGroup.blocksRaycasts = false;
+		_canvasGroup.DOKill();
 		_canvasGroup.alpha = 0;
         _loader.SetActive(false);
     }

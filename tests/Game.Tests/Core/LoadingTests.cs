@@ -35,6 +35,12 @@ namespace Game.Tests.Core
             Assert.False(loader.activeSelf);
             Engine.Step();
             Assert.Equal(0f, group.alpha);
+
+            loading.Show();
+            Engine.Step();
+            loading.Hide();
+            Engine.Run(0.25f);
+            Assert.Equal(0f, group.alpha);
             Assert.Empty(Engine.Errors);
         }
     }
