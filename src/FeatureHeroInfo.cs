@@ -13,12 +13,11 @@ public class FeatureHeroInfo : Feature
     
     private Dictionary<string, object> _heroesInfo;
     /// <summary>
-    /// This reads the field directly, skipping InitIfNotReady, so it relies on heroesInfo having
-    /// been read first. A name that is not present yields a price of 0.
+    /// A name that is not present yields a price of 0.
     /// </summary>
     public int GetHeroPrice (string name)
     {
-        if (_heroesInfo.ContainsKey(name))
+        if (heroesInfo.ContainsKey(name))
         {
             Dictionary<string, object> heroDict = (Dictionary<string, object>)_heroesInfo[name];
             return int.Parse(heroDict["Price"].ToString());
