@@ -13,14 +13,14 @@ public class FeatureHeroInfo : Feature
     
     private Dictionary<string, object> _heroesInfo;
     /// <summary>
-    /// A name that is not present yields a price of 0.
+    /// A name that is not present, or a hero without a Price, yields a price of 0.
     /// </summary>
     public int GetHeroPrice (string name)
     {
         if (heroesInfo.ContainsKey(name))
         {
             Dictionary<string, object> heroDict = (Dictionary<string, object>)_heroesInfo[name];
-            return int.Parse(heroDict["Price"].ToString());
+            return heroDict.ContainsKey("Price") ? int.Parse(heroDict["Price"].ToString()) : 0;
         }
         
         return 0;

@@ -48,6 +48,16 @@ namespace Game.Tests.Heroes
         }
 
         [Fact]
+        public void AHeroWithoutAPriceIsOfferedForNoGems()
+        {
+            SaltrSDK.Network.SLTDownloadManager.DataFiles["getAppData.json"] = SaltrSDK.Network.SLTDownloadManager.DataFiles["getAppData.json"]
+                .Replace("""\"Donut\": {\"Price\": 15}""", """\"Donut\": {}""");
+            EndAGame(0);
+            Assert.Equal("0", Text(Unlock + "Buttons/BtnClaim/Reflection/Text"));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
         public void TheBallWearsTheChosenHeroAfterARestartOfTheGameAndOfTheProgram()
         {
             EndAGame(14);
