@@ -10,8 +10,8 @@ public class LookAtPosition : MonoBehaviour {
     /// </summary>
     public enum FacingDirection
     {
-        UP = 270,
-        DOWN = 90,
+        UP = 90,
+        DOWN = 270,
         LEFT = 180,
         RIGHT = 0
     }

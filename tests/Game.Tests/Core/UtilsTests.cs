@@ -61,5 +61,20 @@ namespace Game.Tests.Core
             Assert.Equal(new[] { "(1080.00, 1920.00) (1080.00, 1920.00) 8", "(1080.00, 1920.00) (1440.00, 1920.00) 8" }, changes);
             Assert.Empty(Engine.Errors);
         }
+
+        [Fact]
+        public void LookAtPositionTurnsAnUpFacingSpriteToItsTarget()
+        {
+            var looker = Engine.Build(() => SceneKit.Add<LookAtPosition>("Arrow"));
+            looker.Target = SceneKit.Obj("Target").transform;
+            looker.Target.position = new Vector3(1, 0, 0);
+            looker.faceing = LookAtPosition.FacingDirection.UP;
+            looker.IsStartedLooking = true;
+            Engine.Step();
+
+            var up = looker.transform.rotation * Vector3.up;
+            Assert.Equal(1f, up.x, 3);
+            Assert.Equal(0f, up.y, 3);
+        }
     }
 }
