@@ -61,9 +61,6 @@ public class ProgressBarManager : MonoBehaviour {
         _unlockGemCount = _progressBarGauge.transform.Find("GemCount").GetComponentInChildren<Text>();
 
         canvasGroup = transform.parent.GetComponent<CanvasGroup> ();
-
-        // Read once in Awake, so a later unlock does not change the hero shown on the next enable.
-        _nextHeroId = HeroSkinManager.Instance.GetNextToUnlockHeroId ();
     }
 
 
@@ -134,6 +131,7 @@ public class ProgressBarManager : MonoBehaviour {
     private void CreateHeroesBreadCrumb () {
         Vector3 nextHeroPos = new Vector3(18, 0f, 0f);
 
+        _nextHeroId = HeroSkinManager.Instance.GetNextToUnlockHeroId ();
         _nextHero = CreateHero (_nextHeroId);
         SetHeroPosition (_nextHero, nextHeroPos, 140);
     }
