@@ -250,6 +250,7 @@ public class ProgressBarManager : MonoBehaviour {
 
         if (_nextHero != null) {
             PoolUtils.Despawn(_nextHero, "Skins");
+            _nextHero = null;
         }
     }
 }
