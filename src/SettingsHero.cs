@@ -76,6 +76,7 @@ public class SettingsHero : MonoBehaviour
 	public void Hide()
 	{
 		Sequence seq = DOTween.Sequence();
+		Transform heroMesh = _heroMesh;
 
 		foreach (Material m in _heroMesh.GetComponent<MeshRenderer>().materials)
 		{
@@ -84,8 +85,8 @@ public class SettingsHero : MonoBehaviour
 
 		seq.OnComplete(() =>
 		{
-			PoolUtils.Despawn(_heroMesh, "Skins");
-			_heroMesh = null;
+			PoolUtils.Despawn(heroMesh, "Skins");
+			if (_heroMesh == heroMesh) _heroMesh = null;
 		});
 
 		seq.Play();
