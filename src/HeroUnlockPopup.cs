@@ -463,6 +463,11 @@ public class HeroUnlockPopup : Popup
         DespawnHero();
     }
 
+    private void OnDestroy()
+    {
+        UITouchRotator.TouchedEvent -= TouchedEventHandler;
+    }
+
     #endregion
     #endregion
 }
