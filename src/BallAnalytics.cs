@@ -16,7 +16,7 @@ public class BallAnalytics
 	private const string CustomEventBoardFailed			= "BoardFailed";
 	private const string CustomEventGamePlayed			= "GamePlayed";
 	private const string CustomEventCharacterUnlocked	= "CharacterUnlocked";
-	private const string CustomEventStipeVideoWatched	= "StipeVideoWatche";
+	private const string CustomEventStipeVideoWatched	= "StipeVideoWatched";
 	private const string CustomEventChestVideoWatched	= "ChestVideoWatched";
 	private const string CustomEventReviveVideoWatched	= "ReviveVideoWatched";
 	private const string CustomEventOfferVideoWatched	= "OfferVideoWatched";
