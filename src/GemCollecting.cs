@@ -37,8 +37,8 @@ public class GemCollecting : MonoBehaviour
     }
 
     /// <summary>
-    /// The particles are reset before despawning, so a reused instance starts with hidden, opaque
-    /// particles in their home positions.
+    /// The particles are reset before despawning, so a reused instance starts with hidden, opaque,
+    /// unturned particles in their home positions.
     /// </summary>
     void OnAnimationFinished()
     {
@@ -56,8 +56,9 @@ public class GemCollecting : MonoBehaviour
 
         foreach (SpriteRenderer renderer in _particleRenderers)
         {
-            // Only alpha is restored; RGB is kept as it is.
+            // Of the colour, only alpha is restored; RGB is kept as it is.
             renderer.color = new Color(renderer.color.r, renderer.color.g, renderer.color.b, 1f);
+            renderer.transform.localEulerAngles = Vector3.zero;
             renderer.gameObject.SetActive(false);
         }
     }
