@@ -129,6 +129,8 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             if (type == typeof(RectTransform) && !(_transform is RectTransform)) return ReplaceTransform();
+            // As in the engine, the bare MonoBehaviour is no script to add: reported, and null given.
+            if (type == typeof(MonoBehaviour)) { Debug.LogError("A bare MonoBehaviour cannot be added to " + name); return null; }
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
                 if (GetComponent(require.m_Type0) == null) AddComponent(require.m_Type0);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Host;
 using UnityEngine;
 using Welnora.Core;
+using Welnora.Core.Network;
 using Welnora.Core.Utils;
 using Xunit;
 
@@ -46,6 +47,16 @@ namespace Game.Tests.Core
             Assert.Equal("v2", Version("Prefabs/C"));
             Assert.Equal("Hero", Util.Create("Prefabs/C", "Hero").name);
             Assert.Throws<UnityException>(() => Util.Create("Prefabs/D"));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void UrlDownloaderRunsTheDownloadOnItsHiddenObject()
+        {
+            WWW downloaded = null;
+            UrlDownloader.Download("http://example.com/file", www => downloaded = www);
+            Engine.Run(0.05f);
+            Assert.NotNull(downloaded);
             Assert.Empty(Engine.Errors);
         }
     }

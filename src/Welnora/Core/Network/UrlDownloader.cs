@@ -15,7 +15,7 @@ namespace Welnora.Core.Network
 	    static UrlDownloader() {
 	        GameObject go = new GameObject("[UrlDownloader]");
 	        UnityEngine.Object.DontDestroyOnLoad(go);
-	        _monoBehaviour = go.AddComponent<MonoBehaviour>();
+	        _monoBehaviour = go.AddComponent<MonoScript>();
 	    }
 
 	    public static void Download(string url, Action<WWW> callback) 
