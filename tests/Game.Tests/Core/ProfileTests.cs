@@ -33,11 +33,14 @@ namespace Game.Tests.Core
             Assert.Throws<Exception>(() => wallet.GiveCurrency("coins", 1));
             profile.GetPersitable<CommonStatesData>().SetString("hero", "Donut");
             profile.SavePersistable<CommonStatesData>();
+            profile.GetPersitable<InventoryData>().LifetimeGoods.Add(new VirtualGood());
+            profile.SavePersistable<InventoryData>();
 
             Restart(boot: false);
             var again = new UserProfile();
             again.LoadProfile();
             Assert.Equal(7, new Wallet(again).GetCurrencyBalance("gems"));
+            Assert.Single(again.GetPersitable<InventoryData>().LifetimeGoods);
             Assert.Equal("Donut", again.GetPersitable<CommonStatesData>().GetString("hero", ""));
         }
     }

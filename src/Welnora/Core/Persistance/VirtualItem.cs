@@ -1,5 +1,6 @@
 namespace Welnora.Core.Persistance
 {
+    [System.Serializable]
     public class VirtualItem
     {
         protected string id;
