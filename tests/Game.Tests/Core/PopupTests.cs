@@ -40,6 +40,14 @@ namespace Game.Tests.Core
             Assert.Equal(new[] { "start:active" }, exits);
             Assert.Equal(Popup.StatusHidden, popup.Status);
             Assert.False(popup.gameObject.activeSelf);
+
+            popup.HideEndEvent += code => { if (code == "again") popup.Show(); };
+            popup.Show();
+            Engine.Run(SceneKit.ShowLength + 0.1f);
+            popup.Hide("again");
+            Engine.Run(SceneKit.HideLength + SceneKit.ShowLength + 0.2f);
+            Assert.Equal(Popup.StatusShown, popup.Status);
+            Assert.True(popup.gameObject.activeSelf);
             Assert.Empty(Engine.Errors);
         }
     }

@@ -91,13 +91,14 @@ namespace Welnora.Core.UI {
         }
         
         /// <summary>
-        /// HideEndEvent fires before the object is deactivated.
+        /// HideEndEvent fires before the object is deactivated; a listener that shows it again
+        /// keeps it active.
         /// </summary>
         public virtual void HideComplete()
         {
             Status = StatusHidden;
             HideEndEvent(ExitCode);
-            gameObject.SetActive(false);
+            if (Status == StatusHidden) gameObject.SetActive(false);
         }
 
         public virtual void ShowComplete()
