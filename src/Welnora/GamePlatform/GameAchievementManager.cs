@@ -35,12 +35,13 @@ namespace Welnora.GamePlatform
 
     public void AuthenticateAndShowLeaderboard()
     {
-      // Authenticates again and opens the leaderboard only on success. On failure nothing is
-      // shown.
+      // Authenticates again and, on success, lets best scores be reported and opens the
+      // leaderboard. On failure nothing is shown.
       _gamePlatformManager.Authenticate(isAuthenticated =>
       {
         if (isAuthenticated)
         {
+          _isAuthenticated = true;
           ShowLeaderBoard();
         }
       });

@@ -1,8 +1,10 @@
+using System.Reflection;
 using Host;
 using Managers;
 using Soomla.Store;
 using UnityEngine;
 using UnityEngine.UI;
+using Welnora.GamePlatform;
 using Welnora.Jump;
 using Xunit;
 
@@ -169,8 +171,13 @@ namespace Game.Tests.Menus
             Assert.False(Printed("I collected"));
             Run("resume");
             Assert.True(Printed("I collected 0 gems!"));
+            // The first sign-in failed; the leaderboard's sign-in succeeds.
+            typeof(GameAchievementManager).GetMethod("OnGameCenterUserAuthenticationComplete", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(GameAchievementManager.Instance, new object[] { false });
             Run("click TopButtons/BtnLeaderboard");
             Assert.True(Printed("[play games] leaderboard"));
+            GameAchievementManager.Instance.AddBestScore(5);
+            Assert.True(Printed("[play games] score 5 reported"));
             Assert.Empty(Engine.Errors);
         }
 
