@@ -14,6 +14,7 @@ namespace Game.Tests.Core
             {
                 RegisterPopup("PopupA");
                 RegisterPopup("PopupB");
+                RegisterPopup("PopupC");
             }
         }
 
@@ -25,6 +26,7 @@ namespace Game.Tests.Core
                 var sequence = new PopupSequence();
                 sequence.AddEntry(new SequenceEntry(ExitCodeStart, "PopupA"));
                 sequence.AddEntry(new SequenceEntry(ExitCodeSubmit, "PopupB"));
+                sequence.AddEntry(new SequenceEntry("more", "PopupC"));
                 _sequences["intro"] = sequence;
             }
         }
@@ -37,18 +39,20 @@ namespace Game.Tests.Core
                 var ui = SceneKit.Ui("UI", null, typeof(Popups));
                 SceneKit.Popup<Popup>("PopupA", ui.transform);
                 SceneKit.Popup<Popup>("PopupB", ui.transform);
+                SceneKit.Popup<Popup>("PopupC", ui.transform);
                 return ui.AddComponent<Sequences>();
             });
             Engine.Step();
             var popups = controller.GetComponent<PopupManager>();
             var a = popups.GetPopupById("PopupA");
             var b = popups.GetPopupById("PopupB");
+            var c = popups.GetPopupById("PopupC");
             Func<Popup, string, string> next = (shown, exitCode) =>
             {
                 Engine.Run(SceneKit.ShowLength + 0.05f);
                 shown.Hide(exitCode);
                 Engine.Run(SceneKit.HideLength + 0.05f);
-                return (a.gameObject.activeSelf ? "A" : "") + (b.gameObject.activeSelf ? "B" : "");
+                return (a.gameObject.activeSelf ? "A" : "") + (b.gameObject.activeSelf ? "B" : "") + (c.gameObject.activeSelf ? "C" : "");
             };
 
             controller.StartPopupSequence("intro");
@@ -61,6 +65,9 @@ namespace Game.Tests.Core
             Assert.Throws<Exception>(() => controller.StartPopupSequence("outro"));
             controller.StartPopupSequence("intro");
             Assert.Equal("B", next(a, PopupController.ExitCodeSubmit));
+            Assert.Equal("C", next(b, "more"));
+            Assert.Equal("B", next(c, PopupController.ExitCodeBack));
+            Assert.Equal("A", next(b, PopupController.ExitCodeBack));
             Assert.Empty(Engine.Errors);
         }
     }

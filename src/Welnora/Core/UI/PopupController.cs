@@ -148,6 +148,8 @@ namespace Welnora.Core.UI {
                 // Back needs at least two popups in history.
                 this._popupsHistory.RemoveAt (this._popupsHistory.Count - 1);
                 var popupId = this._popupsHistory[this._popupsHistory.Count - 1];
+                // ShowPopup adds it to history again.
+                this._popupsHistory.RemoveAt (this._popupsHistory.Count - 1);
                 ShowPopup(popupId);
             } else {
                 var entry = this._sequence.GetSequenceEntryByKey(exitCode);
