@@ -28,6 +28,11 @@ namespace Welnora.Core.Utils
 			StartCoroutine(Clip());
 		}
 
+		void OnDestroy()
+		{
+			ScreenObserver.OrientationChanged -= OnOrientationChanged;
+		}
+
 		void OnOrientationChanged(Orientation obj)
 		{
 			SetScreenRect();
