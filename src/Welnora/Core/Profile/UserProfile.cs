@@ -54,8 +54,14 @@ namespace Welnora.Core.Profile
 				file = File.Create(destination);
 
 			BinaryFormatter bf = new BinaryFormatter();
-			bf.Serialize(file, data);
-			file.Close();
+			try
+			{
+				bf.Serialize(file, data);
+			}
+			finally
+			{
+				file.Close();
+			}
         }
 
 		T Load<T>(string fileName)
