@@ -74,8 +74,14 @@ namespace Welnora.Core.Profile
 				file = File.Open(destination, FileMode.OpenOrCreate);
 
 				BinaryFormatter bf = new BinaryFormatter();
-				data = (T)bf.Deserialize(file);
-				file.Close();
+				try
+				{
+					data = (T)bf.Deserialize(file);
+				}
+				finally
+				{
+					file.Close();
+				}
 			}
 
 			return data;
