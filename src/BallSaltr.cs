@@ -125,9 +125,9 @@ public class BallSaltr : SaltrUnity
 			FeatureHeroOrder.Update(SaltrInstance.GetFeatureProperties("HEROORDER", FeatureHeroOrder.Validate));
 			FeatureChests.Update(SaltrInstance.GetFeatureProperties("CHESTS", FeatureChests.Validate));
 		}
-		catch
+		catch (Exception e)
 		{
-			Debug.LogError("FeatureParsingError");
+			Debug.LogError("FeatureParsingError: " + e);
 		}
 	}
 
