@@ -20,9 +20,9 @@ namespace Soomla
         /// Initialised with empty delegates so these events can be raised without a null check.
         /// BalanceChangedEvent has none and is checked before raising.
         /// </summary>
-        public event Action<PurchasableVirtualItem, bool> PurchaseFinishedEvent = delegate (PurchasableVirtualItem a, bool b) { };
-        public event Action<bool> RestoreTransationFinished = delegate (bool a) { };
-        public event Action<PurchasableVirtualItem> ItemPurchaseStarted = delegate (PurchasableVirtualItem a) { };
+        public event Action<PurchasableVirtualItem, bool> PurchaseFinishedEvent = delegate (PurchasableVirtualItem item, bool success) { };
+        public event Action<bool> RestoreTransationFinished = delegate (bool success) { };
+        public event Action<PurchasableVirtualItem> ItemPurchaseStarted = delegate (PurchasableVirtualItem item) { };
         public event Action BalanceChangedEvent;
 
         public static CurrencyCollection CurrencyCollection = new CurrencyCollection();
@@ -123,9 +123,9 @@ namespace Soomla
             StoreEvents.OnRestoreTransactionsFinished -= RestoreTransactionsFinished;
         }
 
-        void OnItemPurchaseStarted(PurchasableVirtualItem obj)
+        void OnItemPurchaseStarted(PurchasableVirtualItem item)
         {
-            ItemPurchaseStarted(obj);
+            ItemPurchaseStarted(item);
         }
 
         private void OnItemPurchased(PurchasableVirtualItem item, string payload)
