@@ -53,8 +53,8 @@ namespace Welnora.Core.Platformer2D
 		{
 			if(!Parts.Any()) return true;
 
-			var GO = Parts.Last();
-			var previousX = GO.transform.localPosition.x + _partWidth + _allowance;
+			var lastPart = Parts.Last();
+			var previousX = lastPart.transform.localPosition.x + _partWidth + _allowance;
 			var currentX = part.transform.localPosition.x;
 			return previousX >= currentX;
 		}
