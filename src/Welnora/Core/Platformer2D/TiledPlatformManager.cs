@@ -117,10 +117,10 @@ namespace Welnora.Core.Platformer2D
 		{
 			// Must exist before CreatePlatform, which appends to it.
 			PlatformColliders = new List<PlatformCollider>();
-			foreach(var platformParts in _platformsByYCoordinate.Keys) 
+			foreach(var y in _platformsByYCoordinate.Keys) 
 			{
 				var platformCollider = CreatePlatform();
-				_platformsByYCoordinate[platformParts].ForEach( 
+				_platformsByYCoordinate[y].ForEach( 
 					platformPart => 
 					{
 						var success = platformCollider.AddPart(platformPart);
