@@ -56,9 +56,9 @@ namespace Welnora.Core.UI {
         private void InitAnimators() {
             this._animators = new Dictionary<string, PopupAnimator>();
 
-            var aminators = GetComponents<PopupAnimator>();
+            var animators = GetComponents<PopupAnimator>();
             
-            foreach (var animator in aminators) {
+            foreach (var animator in animators) {
                 // Dictionary.Add throws when two animators share an id.
                 this._animators.Add(animator.id, animator);
 			}
