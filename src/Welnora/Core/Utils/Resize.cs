@@ -9,7 +9,7 @@ namespace Welnora.Core.Utils
 	public class Resize : MonoBehaviour
 	{
 		public Vector3 velocity;
-		private bool resizee;
+		private bool _resizing;
 		private Vector3 _targetScale;
 		private float _time;
 
@@ -17,13 +17,13 @@ namespace Welnora.Core.Utils
 		{
 			_targetScale = targetScale;
 			_time = time;
-			resizee = true;
+			_resizing = true;
 		}
 
 		public void stop()
 		{
 			transform.localScale = _targetScale;
-			resizee = false;
+			_resizing = false;
 		}
 
 		void Start()
@@ -34,14 +34,14 @@ namespace Welnora.Core.Utils
 		// Update is called once per frame
 		void Update()
 		{
-			if (resizee)
+			if (_resizing)
 			{
 				transform.localScale = Vector3.SmoothDamp(transform.localScale, _targetScale, ref velocity, _time);
 				// SmoothDamp may only approach the target, so this exact match can fail to end the
 				// resize; stop() snaps to the target.
 				if (transform.localScale == _targetScale)
 				{
-					resizee = false;
+					_resizing = false;
 				}
 			}
 		}
