@@ -29,9 +29,9 @@ namespace Welnora.Core.Utils
 		{
 			// An empty handler lets the event be raised without a null check.
 			OrientationChanged = a => { };
-			var obj = new GameObject("[ScreenObserver]");
-			GameObject.DontDestroyOnLoad(obj);
-			obj.AddComponent<ScreenObserverImpl>();
+			var go = new GameObject("[ScreenObserver]");
+			GameObject.DontDestroyOnLoad(go);
+			go.AddComponent<ScreenObserverImpl>();
 		}
 
 		public static Orientation Orientation { get; private set; }
