@@ -88,11 +88,8 @@ namespace Welnora.GamePlatform
 
     private static GamePlatformManager GamePlatformManagerFactory()
     {
-      GamePlatformManager gamePlatformManager = null;
       // Always the Google Play implementation.
-      gamePlatformManager = new GooglePlayGamesPlatformManager();
-
-      return gamePlatformManager;
+      return new GooglePlayGamesPlatformManager();
     }
 
     private void OnBestScoreAdded(Boolean isSucceeded)
