@@ -20,10 +20,10 @@ namespace Welnora.Core.Network
 
 	    public static void Download(string url, Action<WWW> callback) 
 	    {
-		    _monoBehaviour.StartCoroutine(DownloadCaroutine(url, callback));
+		    _monoBehaviour.StartCoroutine(DownloadCoroutine(url, callback));
 	    }
 
-	    static IEnumerator DownloadCaroutine(string url, Action<WWW> callback) {
+	    static IEnumerator DownloadCoroutine(string url, Action<WWW> callback) {
 	        WWW www = new WWW(url);
 	        yield return www;
 	        // The WWW is disposed as soon as the callback returns, so the callback must copy out
