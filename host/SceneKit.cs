@@ -48,8 +48,8 @@ namespace Host
             var go = Ui(name, parent, typeof(Image));
             var button = go.AddComponent<Button>();
             button.targetGraphic = go.GetComponent<Image>();
-            go.AddComponent<ButtonАcoustic>();
-            go.AddComponent<ButtonАnimate>();
+            go.AddComponent<ButtonAcoustic>();
+            go.AddComponent<ButtonAnimate>();
             return button;
         }
 

@@ -57,8 +57,8 @@ namespace UI.Popups
             _btnPack.interactable = isInteractable;
             // The sound and animation components are switched too, so a disabled button gives no
             // feedback.
-            _btnPack.GetComponent<ButtonАcoustic>().enabled = isInteractable;
-            _btnPack.GetComponent<ButtonАnimate>().enabled = isInteractable;
+            _btnPack.GetComponent<ButtonAcoustic>().enabled = isInteractable;
+            _btnPack.GetComponent<ButtonAnimate>().enabled = isInteractable;
         }
     }
 }

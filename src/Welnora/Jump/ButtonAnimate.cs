@@ -11,7 +11,7 @@ namespace Welnora.Jump
 	/// </summary>
 	[RequireComponent(typeof(RectTransform))]
 	[RequireComponent(typeof(Selectable))]
-	public class ButtonАnimate : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+	public class ButtonAnimate : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 	{
 		private RectTransform _rectTransform;
 		private Selectable _button;

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 
 namespace Welnora.Jump
 {
-	public class ButtonАcoustic : MonoBehaviour, IPointerDownHandler
+	public class ButtonAcoustic : MonoBehaviour, IPointerDownHandler
 	{
 		public enum ButtonSound
 		{
