@@ -93,7 +93,7 @@ namespace Welnora.Jump
             // The score text doubles as the running total, so it must hold a plain integer or
             // int.Parse throws.
             int val = int.Parse(_textScore.text);
-            val += (Int32)count;
+            val += count;
             _textScore.text = val.ToString();
 
             // The floater starts fully transparent, where it stood at Init, and only shows once
