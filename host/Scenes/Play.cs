@@ -63,7 +63,7 @@ namespace Host
             logoColors.logoImagesSecondPart = new List<Image>(digits.GetComponentsInChildren<Image>());
             Button("FreeSpaceLevelStart", start.transform).gameObject.AddComponent<ButtonTap>();
 
-            var score = Ui(UIManager.SoreUI, ui);
+            var score = Ui(UIManager.ScoreUIGOName, ui);
             score.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController("ScoreUI").Clip(ScoreUI.TriggerAnimationName, 0.2f);
             var container = Ui("Container", score.transform).transform;
             Ui("HitAnim", container).SetActive(false);

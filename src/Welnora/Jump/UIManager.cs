@@ -25,7 +25,7 @@ namespace Welnora.Jump
     public const string PopupPauseGOName = "PopupPause";
     public const string ChestPopupGOName = "PopupChest";
     public const string HeroUnlockPopupGoName = "PopupHeroUnlock";
-    public const string SoreUI = "ScoreUI";
+    public const string ScoreUIGOName = "ScoreUI";
     public const string UIBlockerGOName = "PopupBlocker";
     public const string LoadingGOName = "Loading";
     public const string PopupRateGOName = "PopupRate";
@@ -79,7 +79,7 @@ namespace Welnora.Jump
 
       // ScoreUI and the FPS meter are found scene-wide with GameObject.Find, which only sees
       // active objects.
-      ScoreUI = GameObject.Find(SoreUI).GetComponent<ScoreUI>();
+      ScoreUI = GameObject.Find(ScoreUIGOName).GetComponent<ScoreUI>();
       UIBlocker = transform.Find(UIBlockerGOName).gameObject;
       Loading = transform.Find(LoadingGOName).GetComponent<Loading>();
       PopupChest = transform.Find(ChestPopupGOName).GetComponent<ChestPopup>();
