@@ -16,7 +16,7 @@ namespace Welnora.Jump
 
         private const string GlassGOName = "GlassPipe";
 
-        private const string SpikeBoxBodyGOName = "Body";
+        private const string BodyGOName = "Body";
 
         private const string ViewGOName = "View";
 
@@ -286,7 +286,7 @@ namespace Welnora.Jump
         private void ApplyPipeSortingOrder(Transform pipeViewTransform)
         {
             // Semi-fix of the pipe overlapping problem (in a non-generic way :( )
-            var pipeSprite = pipeViewTransform.Find(SpikeBoxBodyGOName);
+            var pipeSprite = pipeViewTransform.Find(BodyGOName);
             var highlight = pipeViewTransform.Find("Highlight");
             var pipeSpriteRenderer = pipeSprite.GetComponent<SpriteRenderer>();
             // Each pipe draws above the ones spawned before it, and a highlight above its body;
