@@ -92,9 +92,9 @@ namespace Welnora.Jump
         {
             // The score text doubles as the running total, so it must hold a plain integer or
             // int.Parse throws.
-            int val = int.Parse(_textScore.text);
-            val += count;
-            _textScore.text = val.ToString();
+            int total = int.Parse(_textScore.text);
+            total += count;
+            _textScore.text = total.ToString();
 
             // The floater starts fully transparent, where it stood at Init, and only shows once
             // the fade to 1 runs.
