@@ -386,8 +386,8 @@ namespace Welnora.Jump {
         /// gives more than 1.
         /// </summary>
         private float CalculateGaugePercentage() {
-            float tmp = _purchaseController.GetCurrencyBalance(Soomla.Product.CurrencyType.Gem);
-            return tmp / HeroSkinManager.Instance.GetPriceOfNextHeroToUnlock();
+            float gemBalance = _purchaseController.GetCurrencyBalance(Soomla.Product.CurrencyType.Gem);
+            return gemBalance / HeroSkinManager.Instance.GetPriceOfNextHeroToUnlock();
         }
 
         /// <summary>
