@@ -260,8 +260,7 @@ namespace Welnora.Jump
         public bool IsInterstitialShowAllowed()
         {
             // Defaults to not allowed until SetInterstitialShowState(true) has been called.
-            bool isAllowed = PlayerPrefs.GetInt(PPInterstitialShow, 0) != 0;
-            return isAllowed;
+            return PlayerPrefs.GetInt(PPInterstitialShow, 0) != 0;
         }
 
         /// <summary>

@@ -131,9 +131,7 @@ namespace Welnora.Jump
 
 		private void InitFlapVelocityValues()
 		{
-			var velocity = BallSaltr.FeatureGameSettings.Force;
-
-			_velocity = new Vector2(0, velocity);
+			_velocity = new Vector2(0, BallSaltr.FeatureGameSettings.Force);
 			_firstTapVelocity = _velocity;
 		}
 

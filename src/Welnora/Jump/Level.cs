@@ -80,8 +80,7 @@ namespace Welnora.Jump
 
             if (PlayerPrefsUtils.FirstRun())
             {
-                var isIntroDisplayed = PlayerPrefsUtils.GetIsIntroDisplayed();
-                if (isIntroDisplayed)
+                if (PlayerPrefsUtils.GetIsIntroDisplayed())
                 {
                     PlayerPrefsUtils.FirstRun(false);
 

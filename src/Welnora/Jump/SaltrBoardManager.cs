@@ -75,9 +75,8 @@ namespace Welnora.Jump
         bool AreDefinedIndexesByRange()
         {
             bool isOk = false;
-            bool isFound = DefineRangeVars();
 
-            if (isFound)
+            if (DefineRangeVars())
             {
                 isOk = DefineIndexesByRange();
             }
