@@ -201,7 +201,7 @@ namespace Welnora.Jump
 			
 			_specialContainer = transform.Find("Special/Container");
 			
-			_addedGemsCountText = (TopPart).transform.Find("AddedGemsCount").GetComponent<Text>();
+			_addedGemsCountText = TopPart.transform.Find("AddedGemsCount").GetComponent<Text>();
 			// The special stripe starts collapsed on Y. ShowSpecialStripe and HideSpecialStripe
 			// tween only this scale.
 			_specialContainer.localScale = new Vector3(1, 0, 1);
