@@ -115,15 +115,15 @@ public class BallSaltr : SaltrUnity
 		// new values.
 		try
 		{
-			FeatureCommonSettings.Update(SaltrInstance.GetFeatureProperties("CommonSettings", FeatureCommonSettings.Validate));
-			FeatureBoardRandomization.Update(SaltrInstance.GetFeatureProperties("BoardRandomization", null));
-			FeatureGameSettings.Update(SaltrInstance.GetFeatureProperties("GameSettings", FeatureGameSettings.Validate));
-			FeatureGiftSchedule.Update(SaltrInstance.GetFeatureProperties("GemPrize", FeatureGiftSchedule.Validate));
-			FeatureFbLike.Update(SaltrInstance.GetFeatureProperties("FBLIKE", FeatureFbLike.Validate));
-			FeatureRateUs.Update(SaltrInstance.GetFeatureProperties("RATEUS", FeatureRateUs.Validate));
-			FeatureHeroes.Update(SaltrInstance.GetFeatureProperties("HEROINFO", FeatureHeroInfo.Validate));
-			FeatureHeroOrder.Update(SaltrInstance.GetFeatureProperties("HEROORDER", FeatureHeroOrder.Validate));
-			FeatureChests.Update(SaltrInstance.GetFeatureProperties("CHESTS", FeatureChests.Validate));
+			FeatureCommonSettings.Update(SaltrInstance.GetFeatureProperties(FeatureCommonSettings.Token, FeatureCommonSettings.Validate));
+			FeatureBoardRandomization.Update(SaltrInstance.GetFeatureProperties(FeatureBoardRandomization.Token, null));
+			FeatureGameSettings.Update(SaltrInstance.GetFeatureProperties(FeatureGameSettings.Token, FeatureGameSettings.Validate));
+			FeatureGiftSchedule.Update(SaltrInstance.GetFeatureProperties(FeatureGiftSchedule.Token, FeatureGiftSchedule.Validate));
+			FeatureFbLike.Update(SaltrInstance.GetFeatureProperties(FeatureFbLike.Token, FeatureFbLike.Validate));
+			FeatureRateUs.Update(SaltrInstance.GetFeatureProperties(FeatureRateUs.Token, FeatureRateUs.Validate));
+			FeatureHeroes.Update(SaltrInstance.GetFeatureProperties(FeatureHeroInfo.Token, FeatureHeroInfo.Validate));
+			FeatureHeroOrder.Update(SaltrInstance.GetFeatureProperties(FeatureHeroOrder.Token, FeatureHeroOrder.Validate));
+			FeatureChests.Update(SaltrInstance.GetFeatureProperties(FeatureChests.Token, FeatureChests.Validate));
 		}
 		catch (Exception e)
 		{
