@@ -340,13 +340,13 @@ public class ChestPopup : Welnora.Core.UI.Popup
         string name = string.Empty;
         switch (_chestType)
         {
-            case "large":
+            case FeatureChests.LargeChestToken:
                 name = "Large Chest";
                 break;
-            case "rare":
+            case FeatureChests.RareChestToken:
                 name = "Rare Chest";
                 break;
-            case "superRare":
+            case FeatureChests.SuperRareChestToken:
                 name = "Ultimate Chest";
                 break;
         }
@@ -358,13 +358,13 @@ public class ChestPopup : Welnora.Core.UI.Popup
         string name = "LargeChest";
         switch (_chestType)
         {
-            case "large":
+            case FeatureChests.LargeChestToken:
                 name = "LargeChest";
                 break;
-            case "rare":
+            case FeatureChests.RareChestToken:
                 name = "RareChest";
                 break;
-            case "superRare":
+            case FeatureChests.SuperRareChestToken:
                 name = "SuperRareChest";
                 break;
         }

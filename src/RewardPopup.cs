@@ -67,7 +67,7 @@ public class RewardPopup : Popup
 		});
 
 		// The gems are credited as soon as the popup shows, before the player taps OK.
-		_rewardAmount = BallSaltr.FeatureChests.GetRewardBasedOnRange("common");
+		_rewardAmount = BallSaltr.FeatureChests.GetRewardBasedOnRange(FeatureChests.CommonChestToken);
 		ScoreManager.Instance.UpdateExtraGems(_rewardAmount);
 
 		DOVirtual.DelayedCall(1.6f, GenerateRewardAmount);
