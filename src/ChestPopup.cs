@@ -203,7 +203,7 @@ public class ChestPopup : Welnora.Core.UI.Popup
             // Subscribed only inside the tween callback, right before the ad is shown; the handler
             // removes itself on the first close.
             AdsManager.Instance.IncentivizedAdCloseEvent += OnIncentivizedAdClose;
-            AdsManager.Instance.ShowIncentivizedAd("video_chest_unlock_popup");
+            AdsManager.Instance.ShowIncentivizedAd(AdsManager.IV_VideoChestUnlockPopup);
         });
         BallAnalytics.Instance.TrackChestVideoWatched();
     }

@@ -15,7 +15,7 @@ public class GlassPipe : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collider)
     {
-        if (collider.tag == "Ball")
+        if (collider.tag == Welnora.Jump.GOTags.Ball)
         {
             Hide();
 

@@ -33,7 +33,7 @@ public class RatePopup : Popup
 
     private void InitHeroManager ()
     {
-        _heroSkinManager = GameObject.Find ("HeroSkinManager").GetComponent<HeroSkinManager> ();
+        _heroSkinManager = GameObject.Find (HeroSkinManager.GOName).GetComponent<HeroSkinManager> ();
     }
 
     private void InitListeners ()

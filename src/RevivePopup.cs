@@ -97,7 +97,7 @@ public class RevivePopup : Popup
 		seq.Play().OnComplete(() =>
 		{
 			AdsManager.Instance.IncentivizedAdCloseEvent += OnIncentivizedAdClose;
-			AdsManager.Instance.ShowIncentivizedAd("video_revive");
+			AdsManager.Instance.ShowIncentivizedAd(AdsManager.IV_VideoRevive);
 		});
 
 		BallAnalytics.Instance.TrackReviveVideoWatched();
