@@ -397,7 +397,7 @@ public class HeroUnlockPopup : Popup
 
         // Exact float comparison: any orthographic size other than exactly 7.2 picks the tall
         // animation.
-        var countingAnimatorName = Camera.main.orthographicSize == 7.2f
+        var countingAnimatorName = Camera.main.orthographicSize == CameraScript.WideOrthographicSize
             ? "CountingShowWide"
             : "CountingShowTall";
 
