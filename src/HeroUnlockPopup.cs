@@ -73,7 +73,7 @@ public class HeroUnlockPopup : Popup
     {
         base.Awake();
         Init();
-        InitUlElements();
+        InitUIElements();
         InitUIManager();
         InitControllers();
         SubscripeToEvents();
@@ -134,7 +134,7 @@ public class HeroUnlockPopup : Popup
         _heroesIndexesForShowRatePopup = BallSaltr.FeatureRateUs.PopupFrequency;
     }
 
-    private void InitUlElements()
+    private void InitUIElements()
     {
         _currentHeroContainer = transform.Find(currentHeroContainerGoName).transform;
         _newHeroContainer = transform.Find(newHeroContainerGoName).transform;
