@@ -32,7 +32,7 @@ public class HeroUnlockPopup : Popup
     private UIManager _uiManager;
     private PurchaseController _purchaseController;
 
-    private HeroUnlockProgressBar _progressBarManager;
+    private HeroUnlockProgressBar _progressBar;
     private HeroUnlockButtonsController _buttonsController;
     private bool _isNextHeroBoss;
 
@@ -140,7 +140,7 @@ public class HeroUnlockPopup : Popup
         _newHeroContainer = transform.Find(newHeroContainerGoName).transform;
         _particles = transform.Find(unlockParticlesGoName).GetComponent<ParticleSystem>();
 
-        _progressBarManager = GetComponent<HeroUnlockProgressBar>();
+        _progressBar = GetComponent<HeroUnlockProgressBar>();
         _unlockText = transform.Find(unlockTextGoName).GetComponent<Text>();
         _btnClaim = transform.Find(btnClaimGoName).GetComponent<Button>();
         _btnOk = transform.Find(btnOkGoName).GetComponent<Button>();
@@ -281,7 +281,7 @@ public class HeroUnlockPopup : Popup
 
         _buttonsControllerAnimator.SetTrigger("ClaimBtnHide");
         
-        _progressBarManager.ClaimButtonPressed();
+        _progressBar.ClaimButtonPressed();
 
         // Parsing throws if _nextHeroId is not a SkinId member name.
         var heroName = HeroSkinManager.Instance.GetSkinName((SkinId)Enum.Parse(typeof(SkinId), _nextHeroId));
