@@ -363,18 +363,18 @@ public class HeroUnlockPopup : Popup
         heroHide.Play();
     }
 
-    private string SplitCamelCase(string s)
+    private string SplitCamelCase(string text)
     {
         // Each match is one capital followed by lowercase letters, so "RedHero" becomes "Red
         // Hero"; digits and leading lowercase letters are dropped.
-        var r = new Regex(@"[A-Z]{1}[a-z]*");
+        var wordPattern = new Regex(@"[A-Z]{1}[a-z]*");
 
-        var mc = r.Matches(s);
+        var wordMatches = wordPattern.Matches(text);
 
         var matches = new List<string>();
-        foreach (Match i in mc)
+        foreach (Match match in wordMatches)
         {
-            matches.Add(i.Value);
+            matches.Add(match.Value);
         }
 
         return string.Join(" ", matches.ToArray());
