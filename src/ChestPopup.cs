@@ -135,7 +135,7 @@ public class ChestPopup : Welnora.Core.UI.Popup
         EnableBeforeUnlockPart(false, true);
 
          questionShape.DOLocalRotate(new Vector3(-90f, 0f, 90f), 0.15f).OnComplete(delegate {
-             gemExplodeAnimation.gameObject.SetActive(true);
+             gemExplodeAnimation.SetActive(true);
 
             DOVirtual.DelayedCall(1.2f, delegate () {
                 EnableAfterUnlockPart(true);
@@ -440,7 +440,7 @@ public class ChestPopup : Welnora.Core.UI.Popup
     public override void HideComplete()
     {
         base.HideComplete();
-        gemExplodeAnimation.gameObject.SetActive(false);
+        gemExplodeAnimation.SetActive(false);
         // Resets the level's chest flags before asking it to show the end popup, so the next run
         // does not reopen the chest.
         _level.hasCollectedChest = false;

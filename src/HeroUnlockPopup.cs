@@ -187,7 +187,7 @@ public class HeroUnlockPopup : Popup
     public void CreateCurrentHero() 
     {
         var currentHeroId = HeroSkinManager.Instance.CurrentSkinId.ToString();
-        _currentHeroMesh = PoolManager.Pools["Skins"].Spawn(currentHeroId.ToString());
+        _currentHeroMesh = PoolManager.Pools["Skins"].Spawn(currentHeroId);
         _currentHeroMesh.name = "CurrentHeroMesh";
         _currentHeroMesh.SetParent(_currentHeroContainer.transform);
         _currentHeroMesh.localPosition = new Vector3(0, 0, 0);

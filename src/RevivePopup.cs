@@ -240,10 +240,10 @@ public class RevivePopup : Popup
 
 		heroMesh = PoolManager.Pools["Skins"].Spawn(skineName);
 		heroMesh.name = "UnlockHeroMesh";
-		heroMesh.transform.SetParent(heroContainer, false);
+		heroMesh.SetParent(heroContainer, false);
 		// The spawned mesh starts fully transparent and fades in over 0.6 seconds.
-		heroMesh.transform.localEulerAngles = new Vector3(-6.42f, -66.9f, 30f);
-		heroMesh.transform.localScale = new Vector3(1, 1, 1);
+		heroMesh.localEulerAngles = new Vector3(-6.42f, -66.9f, 30f);
+		heroMesh.localScale = new Vector3(1, 1, 1);
 
 		_heroMeshRenderer = heroMesh.GetComponent<MeshRenderer>();
 

@@ -106,10 +106,10 @@ public class RewardPopup : Popup
 		gemExplodeAnimation.transform.SetParent(chestContainer, false);
 		gemExplodeAnimation.transform.localPosition = Vector3.zero;
 		gemExplodeAnimation.transform.localScale = Vector3.one;
-		gemExplodeAnimation.gameObject.SetActive(false);
+		gemExplodeAnimation.SetActive(false);
 		DOVirtual.DelayedCall(0.3f, () =>
 		{
-			gemExplodeAnimation.gameObject.SetActive(true);
+			gemExplodeAnimation.SetActive(true);
 		});
 	}
 
@@ -160,7 +160,7 @@ public class RewardPopup : Popup
 		rootCanvasGroup.interactable = false;
 
 		gemExplodeAnimation.GetComponent<Animator>().SetTrigger("Start");
-		gemExplodingParticle.gameObject.SetActive(true);
+		gemExplodingParticle.SetActive(true);
 		AudioPlayer.Instance.PlaySound(GameSound.WatchReward);
 
 		DOVirtual.DelayedCall(0.5f, () =>
