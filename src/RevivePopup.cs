@@ -130,9 +130,9 @@ public class RevivePopup : Popup
 		{
 			DOVirtual.DelayedCall(0.7f, () =>
 			{
-				foreach (Material a in _starsMeshRenderer.materials)
+				foreach (Material material in _starsMeshRenderer.materials)
 				{
-					a.DOFade(0, 0.2f);
+					material.DOFade(0, 0.2f);
 				}
 			});
 
@@ -179,18 +179,18 @@ public class RevivePopup : Popup
 
 	private void CancelRevive()
 	{
-		foreach (Material a in _heroMeshRenderer.materials)
+		foreach (Material material in _heroMeshRenderer.materials)
 		{
 			// Alpha is forced to zero first, so the fade that follows runs from zero to zero and
 			// the mesh vanishes at once.
-			a.color = new Color(a.color.r, a.color.g, a.color.b, 0f);
-			a.DOFade(0, 1f);
+			material.color = new Color(material.color.r, material.color.g, material.color.b, 0f);
+			material.DOFade(0, 1f);
 		}
 
-		foreach (Material a in _starsMeshRenderer.materials)
+		foreach (Material material in _starsMeshRenderer.materials)
 		{
-			a.color = new Color(a.color.r, a.color.g, a.color.b, 0f);
-			a.DOFade(0, 1f);
+			material.color = new Color(material.color.r, material.color.g, material.color.b, 0f);
+			material.DOFade(0, 1f);
 		}
 
 		((UnityAnimationBasedPopupAnimator)ActiveAnimator).hideTriggerName = "HideWithoutScale";
@@ -247,10 +247,10 @@ public class RevivePopup : Popup
 
 		_heroMeshRenderer = heroMesh.GetComponent<MeshRenderer>();
 
-		foreach (Material a in _heroMeshRenderer.materials)
+		foreach (Material material in _heroMeshRenderer.materials)
 		{
-			a.color = new Color(a.color.r, a.color.g, a.color.b, 0f);
-			a.DOFade(1, 0.6f);
+			material.color = new Color(material.color.r, material.color.g, material.color.b, 0f);
+			material.DOFade(1, 0.6f);
 		}
 	}
 
