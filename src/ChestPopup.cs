@@ -105,13 +105,13 @@ public class ChestPopup : Welnora.Core.UI.Popup
     /// </summary>
     IEnumerator Countdown()
     {
-        int tempAmmount = 0;
-        int oneStepAmmount = _rewardAmount / 10;
+        int shownAmount = 0;
+        int stepAmount = _rewardAmount / 10;
 
         for (int i = 0; i < 10; i++)
         {
-            tempAmmount += oneStepAmmount;
-            _rewardText.text = "+ " + tempAmmount;
+            shownAmount += stepAmount;
+            _rewardText.text = "+ " + shownAmount;
             AudioPlayer.Instance.PlaySound(GameSound.LevelEndCounting);
             yield return new WaitForSeconds(0.05f);
         }

@@ -115,15 +115,15 @@ public class RewardPopup : Popup
 
 	private IEnumerator Countdown()
 	{
-		int tempAmmount = 0;
+		int shownAmount = 0;
 		// Integer division drops the remainder, for example 47 gems counts 4, 8, ... 40, then the
 		// final line shows 47; below 10 every step shows 0.
-		int oneStepAmmount = _rewardAmount / 10;
+		int stepAmount = _rewardAmount / 10;
 
 		for (int i = 0; i < 10; i++)
 		{
-			tempAmmount += oneStepAmmount;
-			this.rewardText.text = "+ " + tempAmmount;
+			shownAmount += stepAmount;
+			this.rewardText.text = "+ " + shownAmount;
 
 			AudioPlayer.Instance.PlaySound(GameSound.LevelEndCounting);
 			yield return new WaitForSeconds(0.05f);
