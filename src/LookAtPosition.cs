@@ -38,12 +38,12 @@ public class LookAtPosition : MonoBehaviour {
     public static Quaternion FaceObject(Vector2 startingPosition, Vector2 targetPosition, FacingDirection facing)
     {
         Vector2 delta = targetPosition - startingPosition;
-        float rad = Mathf.Atan2(delta.y, delta.x) * Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(delta.y, delta.x) * Mathf.Rad2Deg;
         // With LEFT (180) and a target straight to the right, the angle is 0 - 180 = -180, which
         // turns a sprite drawn facing left to face right.
-        rad -= (int)facing;
+        angle -= (int)facing;
 
-        return Quaternion.AngleAxis(rad, Vector3.forward);
+        return Quaternion.AngleAxis(angle, Vector3.forward);
     }
 
     void LookAt2D(Transform theTarget, FacingDirection facing)
