@@ -19,7 +19,7 @@ public class IntroAnimator : MonoBehaviour
 
     private List<Tween> _allStartedTweens;
 
-    private float _cameraMovingSpeed = 1.45f;
+    private float _cameraMoveDuration = 1.45f;
 
     public int animationSpeed = 100;
 
@@ -90,7 +90,7 @@ public class IntroAnimator : MonoBehaviour
     private void StartCameraMove_ANIMATOR()
     {
         var cameraEndPosition = new Vector3(0, 0, -10);
-        _allStartedTweens.Add(mainCamera.DOMove(cameraEndPosition, _cameraMovingSpeed));
+        _allStartedTweens.Add(mainCamera.DOMove(cameraEndPosition, _cameraMoveDuration));
     }
 
     private void StartMoveHeroes_ANIMATOR()
