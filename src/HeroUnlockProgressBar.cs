@@ -178,7 +178,7 @@ public class HeroUnlockProgressBar : MonoBehaviour
         nextHeroPrice = HeroSkinManager.Instance.GetPriceOfNextHeroToUnlock();
         // With 260 gems after and a price of 200 this is 1.3; Image fill amount is clamped to 0 to
         // 1.
-        return ((float) ScoreManager.Instance.GemsAfter) / nextHeroPrice;
+        return ScoreManager.Instance.GemsAfter / nextHeroPrice;
     }
 
     private void KillTweenReference()

@@ -32,7 +32,7 @@ namespace Managers
         {
             // Example: 5 gameplays and 1 board already served gives floor(5/2)+1+1 = 4, so
             // "easy4".
-            return Math.Floor((double)_gameplayCount / (double)Step) + (double)_easyBoardIndex + 1;
+            return Math.Floor(_gameplayCount / Step) + _easyBoardIndex + 1;
         }
 
         #endregion
