@@ -41,8 +41,8 @@ public class FeatureFbLike : Feature
     var isValid = true;
     try
     {
-      var token = JArray.Parse(dict[StripeFrequencyToken].ToString());
-      var stripeReward = int.Parse(dict[StripeRewardToken].ToString());    
+      JArray.Parse(dict[StripeFrequencyToken].ToString());
+      int.Parse(dict[StripeRewardToken].ToString());
     }
     catch
     {

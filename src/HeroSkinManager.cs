@@ -59,8 +59,7 @@ public class HeroSkinManager : MonoBehaviour
     public int GetPriceOfNextHeroToUnlock()
     {
         string nextHero = GetNextToUnlockHeroId();
-        int price = BallSaltr.FeatureHeroes.GetHeroPrice(nextHero);
-        return price;    
+        return BallSaltr.FeatureHeroes.GetHeroPrice(nextHero);
     }
 
     public string GetNextToUnlockHeroId()
@@ -84,8 +83,7 @@ public class HeroSkinManager : MonoBehaviour
     {
         var last = BallSaltr.FeatureHeroOrder.OrderList.Count;
         // Throws if the order list is empty.
-        var lastHeroId = BallSaltr.FeatureHeroOrder.OrderList[last - 1];
-        return lastHeroId;
+        return BallSaltr.FeatureHeroOrder.OrderList[last - 1];
     }
 
 
