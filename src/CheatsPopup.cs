@@ -128,13 +128,12 @@ public class CheatsPopup : Welnora.Core.UI.Popup
         ScoreManager.Instance.UpdateExtraGems(50);
         // The gauge is either "balance" or "balance/price"; only the left part is increased, so
         // "120/300" becomes "170/300".
-        string[] temp = _btnGaugeText.text.Split('/');
+        string[] parts = _btnGaugeText.text.Split('/');
         // Throws if the gauge text does not start with an integer.
-        int current = int.Parse(temp[0]) + 50;
-        int max = 1;
-        if (temp.Length > max)
+        int current = int.Parse(parts[0]) + 50;
+        if (parts.Length > 1)
         {
-            _btnGaugeText.text = current + "/" + temp[1];
+            _btnGaugeText.text = current + "/" + parts[1];
         }
         else
         {
