@@ -5,7 +5,7 @@ using Welnora.Jump;
 public class CameraMover : MonoBehaviour
 {
     Level _level;
-	Transform _colliderTRansform;
+	Transform _colliderTransform;
 
 	float velocity = 25f;
 	Transform target
@@ -15,7 +15,7 @@ public class CameraMover : MonoBehaviour
 
 	void Start()
 	{
-        _colliderTRansform = transform.parent.Find("ColliderForNoDieAfterFirstFall");
+        _colliderTransform = transform.parent.Find("ColliderForNoDieAfterFirstFall");
         _level = GameObject.Find("Game/CameraObject/Level").GetComponent<Welnora.Jump.Level>();
     }
 
@@ -42,7 +42,7 @@ public class CameraMover : MonoBehaviour
 		}
 		else
 		{
-			float yDelta = target.position.y - _colliderTRansform.position.y;
+			float yDelta = target.position.y - _colliderTransform.position.y;
 			if ((_level.BallManager.Ball.rigid.velocity.y <= 0) && (yDelta < 1.1f))
 			{
 				// Before the first glass, a falling ball near the safety collider pulls the camera

@@ -156,7 +156,7 @@ public class GemCollecting : MonoBehaviour
         Vector3 initialCoordinate = GetGemInitialCoordinate();
 
         Vector3 middlePoint = initialCoordinate + GetMiddlePointForMultipleParticlesAnimationFirstPart(pointIndex);
-        Vector3 endPoint = GetEndPointForMultipleParticlesAnimationFirstPArt(pointIndex);
+        Vector3 endPoint = GetEndPointForMultipleParticlesAnimationFirstPart(pointIndex);
 
         return new Vector3[] {middlePoint, endPoint};
     }
@@ -184,7 +184,7 @@ public class GemCollecting : MonoBehaviour
         return Vector3.zero;
     }
 
-    private Vector3 GetEndPointForMultipleParticlesAnimationFirstPArt(int index)
+    private Vector3 GetEndPointForMultipleParticlesAnimationFirstPart(int index)
     {
         Vector3 scoreCounterCoordinate = GetScoreCountCoordinate();
 
