@@ -22,7 +22,7 @@ public class HeroUnlockProgressBar : MonoBehaviour
 
     private string _lastHeroId;
     public float startValue;
-    private Color _fillAreaBrightnes;
+    private Color _fillAreaColor;
 
     public Image fillArea;
     public Text unlockGaugeCount;
@@ -48,7 +48,7 @@ public class HeroUnlockProgressBar : MonoBehaviour
         // Gems before divided by price gives the starting fill; 50 of 200 gives 0.25.
         var amount = (ScoreManager.Instance.GemsBefore) / nextHeroPrice;
         fillArea.fillAmount = amount;
-        _fillAreaBrightnes = fillArea.color;
+        _fillAreaColor = fillArea.color;
 
         // Only animates when this level changed the gem total; otherwise the bar stays at the
         // starting fill.
@@ -67,9 +67,9 @@ public class HeroUnlockProgressBar : MonoBehaviour
     private void AdjustGuageBrightnes(float brightnes)
     {
         // Raising green and blue moves the fill color toward white.
-        _fillAreaBrightnes.g += brightnes; // add white color back, the more it back, the more bright we get
-        _fillAreaBrightnes.b += brightnes;
-        fillArea.DOColor(_fillAreaBrightnes, 1);
+        _fillAreaColor.g += brightnes; // add white color back, the more it back, the more bright we get
+        _fillAreaColor.b += brightnes;
+        fillArea.DOColor(_fillAreaColor, 1);
     }
     private void TweenGaugeGrowUp()
     {
