@@ -56,8 +56,8 @@ public class FeatureFbLike : Feature
 
   protected override void Init()
   {
-    var template = JArray.Parse(_data[StripeFrequencyToken].ToString());
-    _stripeFrequency = template.ToObject<List<int>>();
+    var frequencies = JArray.Parse(_data[StripeFrequencyToken].ToString());
+    _stripeFrequency = frequencies.ToObject<List<int>>();
 
     _stripeReward = int.Parse(_data[StripeRewardToken].ToString());
   }
