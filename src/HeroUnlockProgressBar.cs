@@ -46,7 +46,7 @@ public class HeroUnlockProgressBar : MonoBehaviour
         nextHeroPrice = HeroSkinManager.Instance.GetPriceOfNextHeroToUnlock();
         unlockGaugeCount.text = ScoreManager.Instance.GemsBefore + "/" + HeroSkinManager.Instance.GetPriceOfNextHeroToUnlock();
         // Gems before divided by price gives the starting fill; 50 of 200 gives 0.25.
-        var amount = (ScoreManager.Instance.GemsBefore) / nextHeroPrice;
+        var amount = ScoreManager.Instance.GemsBefore / nextHeroPrice;
         fillArea.fillAmount = amount;
         _fillAreaColor = fillArea.color;
 
